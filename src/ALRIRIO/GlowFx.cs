@@ -1,0 +1,14 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace ALRIRIO
+{
+    /// <summary>
+    /// Empty class with no members.
+    /// </summary>
+    public class GlowFX 
+    {
+        
+    }
+}
