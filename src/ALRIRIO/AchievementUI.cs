@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using TMPro;
 using DoozyUI;
-using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using System.Collections;
-using DG.Tweening;
 
 namespace ALRIRIO
 {

@@ -9,6 +9,6 @@ namespace ALRIRIO
     /// </summary>
     public class IAPBundleDataUI : MonoBehaviour
     {
-        public IAPBundle bundle;
+        public IAPObject bundle;
     } 
 }

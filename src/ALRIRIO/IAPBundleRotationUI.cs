@@ -22,7 +22,7 @@ namespace ALRIRIO
         bool initialized;
         public bool bundleLoaded;
         public IAPBundleUI pfIAPBundleUI;
-        public IAPBundle currentBundle;
+        public IAPObject currentBundle;
         public IEnumerator updateBundleStatusCoroutine;
 
         // Use this for initialization

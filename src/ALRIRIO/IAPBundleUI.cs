@@ -10,7 +10,7 @@ namespace ALRIRIO
     /// </summary>
     public class IAPBundleUI : MonoBehaviour
     {
-        public IAPBundle bundle;
+        public IAPObject bundle;
         public TextMeshProUGUI title;
         public TextMeshProUGUI description;
         public TextMeshProUGUI originalPriceText;

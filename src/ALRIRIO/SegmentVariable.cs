@@ -1,4 +1,3 @@
-using FullSerializer;
 
 namespace ALRIRIO
 {

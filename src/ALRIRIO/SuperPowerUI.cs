@@ -1,7 +1,6 @@
 using DoozyUI;
 using UnityEngine;
 using UnityEngine.UI;
-using MyBox;
 using TMPro;
 using System.Collections.Generic;
 using System.Collections;

@@ -364,7 +364,7 @@ namespace PrimitivesPro.Primitives
 				// End caps copy corner positions from the walls into their own vertices so they
 				// can have flat normals apart from the wall normals. The indexing follows the
 				// vertex layout of each normals mode.
-				if (normalsType == NormalsType.Face) {
+				if (normalsType != NormalsType.Face) {
 					newVertices [vcap + 0] = newVertices [0];
 					newVertices [vcap + 1] = newVertices[k];
 					newVertices [vcap + 2] = newVertices[heightSegments];
@@ -417,14 +417,14 @@ namespace PrimitivesPro.Primitives
 					newTriangles [cap + 7] = vcap + 5;
 					newTriangles [cap + 6] = vcap + 4;
 				}
-				// The cap normal is the cross product of two cap edges.
-				Vector3 tempnormal = Vector3.Cross (newVertices [vcap + 1] - newVertices [vcap + 0], newVertices [vcap + 2] - newVertices [vcap + 0]);
+				// The cap normal is the unit cross product of two cap edges.
+				Vector3 tempnormal = Vector3.Cross (newVertices [vcap + 1] - newVertices [vcap + 0], newVertices [vcap + 2] - newVertices [vcap + 0]).normalized;
 				newNormals [vcap + 0] = tempnormal; 
 				newNormals [vcap + 1] = tempnormal; 
 				newNormals [vcap + 2] = tempnormal; 
 				newNormals [vcap + 3] = tempnormal;
 
-				tempnormal = Vector3.Cross (newVertices [vcap + 5] - newVertices [vcap + 4], newVertices [vcap + 6] - newVertices [vcap + 4]);
+				tempnormal = Vector3.Cross (newVertices [vcap + 5] - newVertices [vcap + 4], newVertices [vcap + 6] - newVertices [vcap + 4]).normalized;
 				newNormals [vcap + 4] = tempnormal; 
 				newNormals [vcap + 5] = tempnormal; 
 				newNormals [vcap + 6] = tempnormal; 

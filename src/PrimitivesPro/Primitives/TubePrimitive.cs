@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 namespace PrimitivesPro.Primitives
 {
@@ -374,15 +375,14 @@ namespace PrimitivesPro.Primitives
                 tris[triOffset + 10] = vertOffset + 5;
                 tris[triOffset + 11] = vertOffset + 4;
 
-                // Each closing wall gets one shared normal from its corner triangle; it is not
-                // normalized, so its length follows the wall size.
-                Vector3 normal = Vector3.Cross(vertices[vertOffset + 1] - vertices[vertOffset], vertices[vertOffset + 2] - vertices[vertOffset]);
+                // Each closing wall gets one shared unit normal from its corner triangle.
+                Vector3 normal = Vector3.Cross(vertices[vertOffset + 1] - vertices[vertOffset], vertices[vertOffset + 2] - vertices[vertOffset]).normalized;
                 normals[vertOffset + 0] = normal;
                 normals[vertOffset + 1] = normal;
                 normals[vertOffset + 2] = normal;
                 normals[vertOffset + 3] = normal;
 
-                Vector3 normal2 = Vector3.Cross(vertices[vertOffset + 5] - vertices[vertOffset + 4], vertices[vertOffset + 6] - vertices[vertOffset + 4]);
+                Vector3 normal2 = Vector3.Cross(vertices[vertOffset + 5] - vertices[vertOffset + 4], vertices[vertOffset + 6] - vertices[vertOffset + 4]).normalized;
                 normals[vertOffset + 4] = normal2;
                 normals[vertOffset + 5] = normal2;
                 normals[vertOffset + 6] = normal2;

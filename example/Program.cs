@@ -1,0 +1,111 @@
+// The example: does the engine's part for a scene built in code. It reads lines from standard input
+//   wait SECONDS            runs frames for that long
+//   touch NAME / hover NAME the mouse pressed / moved over that object
+//   click NAME              presses the Button on that object
+//   send NAME METHOD [ARG]  sends a message to that object, as a button bound in the inspector does
+// and after each line prints what changed on screen: texts, meshes, and what Debug.Log printed.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+static class Program
+{
+    const float FrameTime = 0.1f;
+    static readonly Dictionary<string, string> shown = new Dictionary<string, string>();
+
+    static int Main(string[] args)
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        string scene = args.Length > 0 ? args[0] : "demo";
+        Application.logMessageReceived = (text, stack, type) => Console.WriteLine((type == LogType.Log ? "log: " : type + ": ") + text);
+        Engine.Reset();
+        switch (scene)
+        {
+            case "demo": Engine.Load(Scenes.Demo); break;
+            default:
+                Console.Error.WriteLine("unknown scene " + scene + " (demo)");
+                return 2;
+        }
+        Engine.Frame(FrameTime);
+        PrintChanges();
+
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            var words = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) continue;
+            Console.WriteLine("> " + line.Trim());
+            try
+            {
+                Run(words);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + e.Message);
+            }
+            PrintChanges();
+        }
+        Engine.Broadcast("OnApplicationQuit");
+        return 0;
+    }
+
+    static void Run(string[] words)
+    {
+        switch (words[0])
+        {
+            case "wait":
+                Engine.Run(double.Parse(words[1], CultureInfo.InvariantCulture), FrameTime);
+                break;
+            case "touch":
+            case "hover":
+                Engine.Pointer(Find(words[1]).transform.position, words[0] == "touch", FrameTime);
+                break;
+            case "click":
+                var button = Find(words[1]).GetComponent<Button>() ?? throw new Exception(words[1] + " has no Button");
+                button.onClick.Invoke();
+                Engine.Frame(FrameTime);
+                break;
+            case "send":
+                Find(words[1]).SendMessage(words[2], words.Length > 3 ? words[3] : null);
+                Engine.Frame(FrameTime);
+                break;
+            default:
+                throw new Exception("unknown command " + words[0] + " (wait, touch, hover, click, send)");
+        }
+    }
+
+    static GameObject Find(string name) => GameObject.Find(name) ?? throw new Exception("no active object named " + name);
+
+    /// <summary>Prints each text and mesh whose state differs from what was printed last.</summary>
+    static void PrintChanges()
+    {
+        foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            if (root.parent != null) continue;
+            Walk(root, root.name);
+        }
+    }
+
+    static void Walk(Transform t, string path)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        var text = t.GetComponent<TextMeshProUGUI>();
+        if (text != null) Show(path + " text", "\"" + text.text + "\"" + Describe(text.color));
+        var mesh = t.GetComponent<MeshFilter>();
+        if (mesh != null) Show(path + " mesh", mesh.mesh.vertexCount + " vertices, " + mesh.mesh.triangles.Length / 3 + " triangles");
+        foreach (Transform child in t) Walk(child, path + "/" + child.name);
+    }
+
+    static string Describe(Color c) => c == Color.white ? "" : string.Format(CultureInfo.InvariantCulture, " color ({0:0.00}, {1:0.00}, {2:0.00}, {3:0.00})", c.r, c.g, c.b, c.a);
+
+    static void Show(string key, string value)
+    {
+        if (shown.TryGetValue(key, out var old) && old == value) return;
+        shown[key] = value;
+        Console.WriteLine(key + ": " + value);
+    }
+}

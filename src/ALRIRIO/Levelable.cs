@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace ALRIRIO
+{
+    /// <summary>
+    /// Marks a unit that can be upgraded.
+    /// </summary>
+    public class Levelable : MonoBehaviour
+    {
+    }
+}

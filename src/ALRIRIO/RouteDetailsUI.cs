@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+namespace ALRIRIO
+{
+    /// <summary>
+    /// The details view of a trade route.
+    /// </summary>
+    public class RouteDetailsUI : MonoBehaviour
+    {
+        public Route parent;
+    }
+
+    /// <summary>
+    /// A trade route and the vehicle that runs it now.
+    /// </summary>
+    [Serializable]
+    public class Route
+    {
+        public RouteVehicle currentVehicle;
+    }
+
+    [Serializable]
+    public class RouteVehicle
+    {
+        public int cargoSizeLevel;
+    }
+}

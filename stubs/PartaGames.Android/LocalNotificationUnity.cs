@@ -1,0 +1,38 @@
+// Stand-in for the device's local notification service (a notification plug-in): it keeps the
+// channels made, the notifications scheduled and the ids cancelled, for the host to read.
+using System;
+using System.Collections.Generic;
+
+namespace PartaGames.Android
+{
+    public static class LocalNotificationUnity
+    {
+        public class Notification
+        {
+            public string channelId, title, description;
+            public DateTime when;
+            public int id;
+        }
+
+        public static readonly List<string> channels = new List<string>();
+        public static readonly List<Notification> scheduled = new List<Notification>();
+        public static readonly List<int> cancelled = new List<int>();
+
+        public static void CreateChannel(string id, string name, string description)
+        {
+            if (!channels.Contains(id)) channels.Add(id);
+        }
+
+        public static void SendNotification(string channelId, string title, string description, DateTime when, int id)
+        {
+            scheduled.RemoveAll(n => n.id == id);
+            scheduled.Add(new Notification { channelId = channelId, title = title, description = description, when = when, id = id });
+        }
+
+        public static void CancelNotification(int id)
+        {
+            scheduled.RemoveAll(n => n.id == id);
+            cancelled.Add(id);
+        }
+    }
+}
