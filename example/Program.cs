@@ -3,6 +3,7 @@
 //   touch NAME / hover NAME the mouse pressed / moved over that object
 //   click NAME              presses the Button on that object
 //   send NAME METHOD [ARG]  sends a message to that object, as a button bound in the inspector does
+//   pause / resume          the game goes to the background / comes back
 // and after each line prints what changed on screen: texts, meshes, and what Debug.Log printed.
 using System;
 using System.Collections.Generic;
@@ -15,6 +16,7 @@ static class Program
 {
     const float FrameTime = 0.1f;
     static readonly Dictionary<string, string> shown = new Dictionary<string, string>();
+    static readonly HashSet<string> seen = new HashSet<string>();
 
     static int Main(string[] args)
     {
@@ -26,8 +28,9 @@ static class Program
         switch (scene)
         {
             case "demo": Engine.Load(Scenes.Demo); break;
+            case "game": Engine.Load(Scenes.Game); break;
             default:
-                Console.Error.WriteLine("unknown scene " + scene + " (demo)");
+                Console.Error.WriteLine("unknown scene " + scene + " (demo, game)");
                 return 2;
         }
         Engine.Frame(FrameTime);
@@ -36,9 +39,10 @@ static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            var words = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || words[0].StartsWith("#")) continue;
-            Console.WriteLine("> " + line.Trim());
+            line = line.Split('#')[0].Trim();
+            var words = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) continue;
+            Console.WriteLine("> " + line);
             try
             {
                 Run(words);
@@ -73,8 +77,13 @@ static class Program
                 Find(words[1]).SendMessage(words[2], words.Length > 3 ? words[3] : null);
                 Engine.Frame(FrameTime);
                 break;
+            case "pause":
+            case "resume":
+                Engine.Broadcast("OnApplicationPause", words[0] == "pause");
+                Engine.Frame(FrameTime);
+                break;
             default:
-                throw new Exception("unknown command " + words[0] + " (wait, touch, hover, click, send)");
+                throw new Exception("unknown command " + words[0] + " (wait, touch, hover, click, send, pause, resume)");
         }
     }
 
@@ -83,10 +92,17 @@ static class Program
     /// <summary>Prints each text and mesh whose state differs from what was printed last.</summary>
     static void PrintChanges()
     {
+        seen.Clear();
         foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
             if (root.parent != null) continue;
             Walk(root, root.name);
+        }
+        foreach (var key in new List<string>(shown.Keys))
+        {
+            if (seen.Contains(key)) continue;
+            shown.Remove(key);
+            Console.WriteLine(key + ": (hidden)");
         }
     }
 
@@ -104,6 +120,7 @@ static class Program
 
     static void Show(string key, string value)
     {
+        seen.Add(key);
         if (shown.TryGetValue(key, out var old) && old == value) return;
         shown[key] = value;
         Console.WriteLine(key + ": " + value);

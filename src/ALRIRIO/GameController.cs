@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.IO;
 using UnityEngine;
 
 namespace ALRIRIO
@@ -17,19 +19,90 @@ namespace ALRIRIO
         public int currentLevel;
         public GameState gameState;
 
+        /// <summary>
+        /// Coins a second of the first island in a new game.
+        /// </summary>
+        public double startingCoinOutput = 1;
+        public string saveFileName = "gamestate.json";
+
+        string SavePath => Path.Combine(Application.persistentDataPath, saveFileName);
+
+        void Awake()
+        {
+            instance = this;
+        }
+
+        /// <summary>
+        /// The loading screen shows for a frame; then the saved state is read (a new game when there
+        /// is none), the scene is told once that the game is ready, and the views that follow the
+        /// state take it as on a resume.
+        /// </summary>
+        IEnumerator Start()
+        {
+            yield return null;
+            if (File.Exists(SavePath))
+            {
+                gameState = JsonUtility.FromJson<GameState>(File.ReadAllText(SavePath));
+            }
+            else
+            {
+                gameState = new GameState();
+                gameState.player.GetIsland(0).coinsPerSecond = startingCoinOutput;
+            }
+            PlayerController.instance.data = gameState.player;
+            gameStateLoaded = true;
+            OnGameInitializedEvent?.Invoke();
+            PlayerController.instance.GameResumed();
+        }
+
+        void OnApplicationPause(bool paused)
+        {
+            if (paused)
+            {
+                SaveGameState();
+            }
+        }
+
+        void OnApplicationQuit()
+        {
+            SaveGameState();
+        }
+
+        void SaveGameState()
+        {
+            if (!gameStateLoaded)
+            {
+                return;
+            }
+            gameState.player = PlayerController.instance.data;
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(SavePath, JsonUtility.ToJson(gameState));
+        }
+
         public double GetCurrentCoinOutput()
         {
-            throw new NotImplementedException();
+            return GetCurrentCoinOutput(currentLevel);
         }
 
+        /// <summary>
+        /// Coins a second of the island of that level, as the game state holds it.
+        /// </summary>
         public double GetCurrentCoinOutput(int level)
         {
-            throw new NotImplementedException();
+            return PlayerController.instance.data.GetIsland(level).coinsPerSecond;
         }
 
+        /// <summary>
+        /// Takes one token of the item and gives the current island the coins it makes in the item's amount of seconds.
+        /// </summary>
         public void UseItem(InventoryItem item)
         {
-            throw new NotImplementedException();
+            if (PlayerController.instance.GetItemCount(item.type) <= 0)
+            {
+                return;
+            }
+            PlayerController.instance.AddItem(item.type, -1);
+            PlayerController.instance.AddCoins(PlayerController.instance.GetIdleCoinsAmountForTime(item.amount, currentLevel), currentLevel);
         }
 
         public void OpenPremadeChest(double coins, int gems, int minRarity, int maxRarity, int cards, string characterId, int chestLevel)

@@ -9,23 +9,30 @@ namespace ALRIRIO
     [Serializable]
     public class GameState
     {
+        public PlayerData player = new PlayerData();
         public List<Achievement> achievements = new List<Achievement>();
+
+        /// <summary>
+        /// The units standing on the islands now.
+        /// </summary>
         [NonSerialized]
         public List<Unit> units = new List<Unit>();
 
         public Achievement GetAchievement(string id)
         {
-            throw new NotImplementedException();
+            return achievements.Find(a => a.id == id);
         }
 
         public Achievement SetAchievement(Achievement achievement)
         {
-            throw new NotImplementedException();
+            achievements.RemoveAll(a => a.id == achievement.id);
+            achievements.Add(achievement);
+            return achievement;
         }
 
         public Unit GetUnitById(string id)
         {
-            throw new NotImplementedException();
+            return units.Find(u => u != null && u.id == id);
         }
     }
 }

@@ -15,9 +15,13 @@ namespace ALRIRIO
         public double amount;
         public string effect;
 
+        /// <summary>
+        /// Takes the player's count of this token and the coins it gives on the current island now.
+        /// </summary>
         public void UpdateData()
         {
-            throw new NotImplementedException();
+            count = PlayerController.instance.GetItemCount(type);
+            effect = Numberify.GetNumberAsString(PlayerController.instance.GetIdleCoinsAmountForTime(amount, GameController.instance.currentLevel), 1);
         }
     }
 }

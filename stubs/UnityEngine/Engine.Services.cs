@@ -5,7 +5,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using System.Reflection;
 using System.Text.Json.Serialization;
+using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
@@ -143,6 +145,12 @@ namespace UnityEngine
 
     public class Sprite : Object { }
 
+    /// <summary>A text file of the game's Resources folder.</summary>
+    public class TextAsset : Object
+    {
+        public string text;
+    }
+
     public static class Resources
     {
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
@@ -153,13 +161,22 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
         /// <summary>A registered asset (or the component of that type on a registered prefab); a
-        /// sprite that no one registered is a blank placeholder.</summary>
+        /// text asset is read from the Resources folder beside the program; a sprite that no one
+        /// registered is a blank placeholder.</summary>
         public static Object Load(string path, Type type)
         {
             if (assets.TryGetValue(path, out var asset))
             {
                 if (type.IsInstanceOfType(asset)) return asset;
                 if (asset is GameObject go && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
+            }
+            if (type == typeof(TextAsset))
+            {
+                foreach (var ext in new[] { ".json", ".txt" })
+                {
+                    var file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
+                    if (File.Exists(file)) return new TextAsset { name = path, text = File.ReadAllText(file) };
+                }
             }
             if (type == typeof(Sprite))
             {
@@ -171,14 +188,26 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Unity's JSON: the public fields of plain classes, without [NonSerialized] fields,
+    /// properties or references to engine objects.</summary>
     public static class JsonUtility
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions
         {
             IncludeFields = true,
-            IgnoreReadOnlyProperties = true,
             NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
+            TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { UnityRules } },
         };
+
+        static void UnityRules(JsonTypeInfo info)
+        {
+            if (info.Kind != JsonTypeInfoKind.Object) return;
+            for (int i = info.Properties.Count - 1; i >= 0; i--)
+            {
+                var member = info.Properties[i].AttributeProvider;
+                if (!(member is FieldInfo field) || field.IsNotSerialized || typeof(Object).IsAssignableFrom(field.FieldType)) info.Properties.RemoveAt(i);
+            }
+        }
 
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
         public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);

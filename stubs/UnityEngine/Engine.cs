@@ -22,9 +22,13 @@ namespace UnityEngine
         /// <summary>Seconds of game time since Reset.</summary>
         public static double CurrentTime => now;
 
-        /// <summary>Empties the scene and the clock, as a new play session.</summary>
+        /// <summary>Unloads the scene (its scripts get OnDisable) and empties the clock, as a new play session.</summary>
         public static void Reset()
         {
+            foreach (var go in roots.ToArray())
+            {
+                if (go.activeInHierarchy) DeactivateHierarchy(go);
+            }
             roots.Clear();
             coroutines.Clear();
             invokes.Clear();
