@@ -109,10 +109,17 @@ static class Program
     static void Walk(Transform t, string path)
     {
         if (!t.gameObject.activeInHierarchy) return;
+        int before = seen.Count;
         var text = t.GetComponent<TextMeshProUGUI>();
         if (text != null) Show(path + " text", "\"" + text.text + "\"" + Describe(text.color));
         var mesh = t.GetComponent<MeshFilter>();
         if (mesh != null) Show(path + " mesh", mesh.mesh.vertexCount + " vertices, " + mesh.mesh.triangles.Length / 3 + " triangles");
+        var image = t.GetComponent<Image>();
+        if (image != null) Show(path + " image", image.enabled ? "shown" : "off");
+        var slider = t.GetComponent<Slider>();
+        if (slider != null) Show(path + " slider", slider.value.ToString("0.00", CultureInfo.InvariantCulture));
+        if (t.GetComponent<Camera>() != null) Show(path + " position", t.position.ToString());
+        if (seen.Count == before) Show(path, "shown");
         foreach (Transform child in t) Walk(child, path + "/" + child.name);
     }
 

@@ -14,7 +14,40 @@ public static partial class Scenes
         var game = Obj("GameController");
         game.AddComponent<GameController>().startingCoinOutput = 5;
         game.AddComponent<PlayerController>();
+        Add<Cheats>("Cheats");
         var ui = Obj("Canvas").transform;
+        var uiController = Add<UIController>("UIController");
+        uiController.popupContainer = ui;
+        var popup = Obj("MissionCompletePopup");
+        Text("Title", popup.transform);
+        Text("Text", popup.transform);
+        ButtonWith(popup, popup.AddComponent<MissionCompletePopupUI>().CompleteMissionStep);
+        Resources.Register("Popups/missionComplete", Engine.MakePrefab(popup));
+
+        var characters = Add<ALRIRIO.CharacterController>("Characters");
+        Character iffy = Add<Character>("Iffy", characters.transform);
+        iffy.id = "iffy";
+        Add<Character>("Jenny", characters.transform).id = "jenny";
+
+        var dialogues = Add<DialogueController>("Dialogues", ui);
+        dialogues.dialogueText = Text("DialogueText", dialogues.transform);
+        var intro = Add<DialogueSequence>("IntroSequence", dialogues.transform);
+        intro.id = "intro";
+        intro.GetComponent<DialogueSequenceDataUI>().dialogue = new DialogueSequenceDataUI.DialogueDict { { "1", "Look, a harbor!" }, { "2", "Let us build boats." } };
+
+        var missions = Add<MissionController>("Missions", ui);
+        AddMission(missions, new MissionData { id = "m1", title = "Collect 100 coins", type = MissionType.CollectGold, target = 100, rewardType = MissionRewardType.Coins, rewardAmount = 50, tutorialStep = 2, dialogueSequenceOnSuccess = "intro", moveCameraToAfterCompletion = new Vector3(5, 0, -10), unlockAfterCompletion = { "Harbor1" } });
+        AddMission(missions, new MissionData { id = "m2", title = "Build a harbor", type = MissionType.BuildHarbors, targetId = "Harbor1", rewardType = MissionRewardType.ChestIffy, rewardAmount = 3 });
+        AddMission(missions, new MissionData { id = "m3", title = "Collect 50 wood", type = MissionType.CollectWood, target = 50, rewardType = MissionRewardType.CoinsWood, rewardAmount = 100, woodRewardAmount = 20 });
+
+        var unlockable = Obj("UnlockableUnits");
+        var harbor = Obj("Harbor1", unlockable.transform, 20, 0);
+        harbor.AddComponent<Unit>().id = "Harbor1";
+        harbor.AddComponent<UnlockableUnit>();
+        harbor.SetActive(false);
+        var pointer = Add<TutorialPointerUI>("HarborPointer", null, 20, 2);
+        pointer.missionId = "m1";
+        pointer.targetObjectId = "Harbor1";
 
         var loading = Add<LoadGame>("LoadingScreen", ui);
         loading.loadingText = Text("LoadingText", loading.transform);
@@ -59,5 +92,22 @@ public static partial class Scenes
         hut.gameObject.AddComponent<Unit>().id = "hut1";
         hut.gameObject.AddComponent<Levelable>();
         Add<IslandUnlocker>("IslandUnlocker");
+    }
+
+    /// <summary>A row of the mission list: its data, title, three status icons, progress and reward.</summary>
+    static void AddMission(MissionController missions, MissionData data)
+    {
+        var row = Add<MissionDataUI>("Mission" + (missions.missions.Count + 1), missions.transform);
+        row.data = data;
+        row.missionUI = row.gameObject.AddComponent<MissionUI>();
+        row.missionUI.title = Text("Title", row.transform);
+        row.missionUI.statusOn = Add<Image>("StatusDone", row.transform);
+        row.missionUI.statusOff = Add<Image>("StatusOpen", row.transform);
+        row.missionUI.statusActive = Add<Image>("StatusActive", row.transform);
+        row.missionUI.progress = Add<Slider>("Progress", row.transform);
+        row.missionUI.progressText = Text("ProgressText", row.missionUI.progress.transform);
+        row.missionUI.reward = Add<Image>("Reward", row.transform);
+        row.missionUI.rewardText = Text("RewardText", row.missionUI.reward.transform);
+        missions.missions.Add(row);
     }
 }

@@ -27,7 +27,7 @@ public static partial class Scenes
     static Button ButtonWith(GameObject go, UnityAction onClick)
     {
         var button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
-        button.onClick.AddListener(onClick);
+        button.onClick.AddPersistentListener(onClick);
         return button;
     }
 }

@@ -27,7 +27,7 @@ public class GameStateTests
     {
         GameHost.Start();
         Player.AddGems(7);
-        Player.AddCoins(100, 0);
+        Player.AddCoins(40, 0);
         Engine.Broadcast("OnApplicationPause", true);
         int resumed = 0;
         PlayerController.GameResumedAction onResume = () => resumed++;
@@ -44,7 +44,7 @@ public class GameStateTests
         GameController.OnGameInitializedEvent -= onInit;
         Assert.Equal(1, initialized);
         Assert.Equal("7", GameHost.Text("GemCounter"));
-        Assert.Equal("100<br><size=50%>[5/sec]", GameHost.Text("CoinCounter"));
+        Assert.Equal("40<br><size=50%>[5/sec]", GameHost.Text("CoinCounter"));
     }
 
     [Fact]
@@ -62,11 +62,11 @@ public class GameStateTests
         GameHost.Start();
         Player.AddResource("wood", 1500, 0);
         Assert.Equal("1.5K", GameHost.Text("WoodCounter"));
-        Player.AddCoins(50, 1);
+        Player.AddCoins(30, 1);
         Assert.Equal("0<br><size=50%>[5/sec]", GameHost.Text("CoinCounter"));
         Assert.Equal("0", GameHost.Text("StoneCounter"));
-        Player.AddCoins(50, 0);
-        Assert.Equal("50<br><size=50%>[5/sec]", GameHost.Text("CoinCounter"));
+        Player.AddCoins(30, 0);
+        Assert.Equal("30<br><size=50%>[5/sec]", GameHost.Text("CoinCounter"));
     }
 
     [Fact]
@@ -101,7 +101,8 @@ public class GameStateTests
         GameHost.Click("IdleToken");
         GameHost.Click("DialogueButton1");
         Assert.Equal(0, Player.GetItemCount("IdleCoinToken1"));
-        Assert.Equal(5 * 3600, Player.GetCoins(0));
+        // the coins of 3600 s, and the first mission's reward for collecting 100 coins
+        Assert.Equal(5 * 3600 + 50, Player.GetCoins(0));
     }
 
     [Fact]

@@ -1,16 +1,32 @@
-using System;
+using TMPro;
 using UnityEngine;
 
 namespace ALRIRIO
 {
     /// <summary>
-    /// Holds the dialogue sequences and the companion they talk through.
+    /// Holds the dialogue sequences (its children), the text they are shown in, and the companion they talk through.
     /// </summary>
     public class DialogueController : MonoBehaviour
     {
         public static DialogueController instance;
         public CharacterAI iffy;
+        public TextMeshProUGUI dialogueText;
 
-        public DialogueSequence GetSequence(string id) { throw new NotImplementedException(); }
+        void Awake()
+        {
+            instance = this;
+        }
+
+        public DialogueSequence GetSequence(string id)
+        {
+            foreach (DialogueSequence sequence in GetComponentsInChildren<DialogueSequence>(true))
+            {
+                if (sequence.id == id)
+                {
+                    return sequence;
+                }
+            }
+            return null;
+        }
     }
 }

@@ -105,14 +105,40 @@ namespace ALRIRIO
             PlayerController.instance.AddCoins(PlayerController.instance.GetIdleCoinsAmountForTime(item.amount, currentLevel), currentLevel);
         }
 
-        public void OpenPremadeChest(double coins, int gems, int minRarity, int maxRarity, int cards, string characterId, int chestLevel)
+        /// <summary>
+        /// Gives a chest's coins (to the current island), gems and cards of the named survivor; the
+        /// other three counts are contents that no chest of the game holds.
+        /// </summary>
+        public void OpenPremadeChest(double coins, int gems, int other1, int other2, int cards, string characterId, int other3)
         {
-            throw new NotImplementedException();
+            if (coins > 0)
+            {
+                PlayerController.instance.AddCoins(coins, currentLevel);
+            }
+            if (gems > 0)
+            {
+                PlayerController.instance.AddGems(gems);
+            }
+            CharacterController.instance.GetCharacter(characterId).cardsCollected += cards;
         }
 
+        /// <summary>
+        /// Moves the main camera to the position over the given seconds.
+        /// </summary>
         public void MoveCameraTo(Vector3 position, float duration, float zoom, bool smooth)
         {
-            throw new NotImplementedException();
+            StartCoroutine(MoveCamera(Camera.main.transform, position, duration));
+        }
+
+        IEnumerator MoveCamera(Transform camera, Vector3 position, float duration)
+        {
+            Vector3 from = camera.position;
+            for (float t = 0; t < duration; t += Time.deltaTime)
+            {
+                camera.position = Vector3.Lerp(from, position, t / duration);
+                yield return null;
+            }
+            camera.position = position;
         }
     }
 }

@@ -52,6 +52,7 @@ namespace ALRIRIO
             }
             data.GetIsland(level).coins += amount;
             OnResourceCollectedAction?.Invoke(Resource.Coin, level);
+            MissionController.ReportProgress(MissionType.CollectGold, amount);
         }
 
         /// <summary>
@@ -106,6 +107,10 @@ namespace ALRIRIO
                 default: throw new ArgumentException("Not an island resource: " + type);
             }
             OnResourceCollectedAction?.Invoke(resource, level);
+            if (resource == Resource.Wood)
+            {
+                MissionController.ReportProgress(MissionType.CollectWood, amount);
+            }
         }
 
         public int GetItemCount(string type)

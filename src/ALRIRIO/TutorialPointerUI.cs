@@ -17,6 +17,11 @@ namespace ALRIRIO
 
         private bool initialized = false;
             
+        void Start()
+        {
+            StartCoroutine(CheckTargetStatus());
+        }
+
         /// <summary>
         /// Retries every half second until initialized is set.
         /// </summary>
@@ -24,9 +29,7 @@ namespace ALRIRIO
         {
             while (!initialized)
             {
-                // Passes targetObjectId as the mission id and no target id, so the GameObject.Find
-                // call inside gets null for its name.
-                Initialize(targetObjectId);
+                Initialize(missionId, targetObjectId);
                 yield return new WaitForSeconds(0.5f);
             }
 

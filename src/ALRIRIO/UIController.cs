@@ -1,5 +1,6 @@
-using System;
 using UnityEngine;
+using TMPro;
+using UnityEngine.UI;
 
 namespace ALRIRIO
 {
@@ -10,16 +11,49 @@ namespace ALRIRIO
     {
         public static UIController instance;
 
-        public void Popup(string title, string text, string id) { throw new NotImplementedException(); }
-        public void TriggerFX(string id, Transform parent, Vector3 position, string text) { throw new NotImplementedException(); }
-        public void TriggerStringFX(string text, Transform parent) { throw new NotImplementedException(); }
-        public void TriggerSpeechBubble(string text, Transform speaker) { throw new NotImplementedException(); }
-        public void DispenseCoins(GameObject source, int amount, float time, float delay) { throw new NotImplementedException(); }
-        public void ShowCharacterDetails(string id) { throw new NotImplementedException(); }
-        public void HideUpgradeView() { throw new NotImplementedException(); }
-        public void HideRewardTextFX() { throw new NotImplementedException(); }
-        public void HideSurvivorsView() { throw new NotImplementedException(); }
-        public void HideSurvivorSelectView() { throw new NotImplementedException(); }
-        public void HideCharacterDetailsView() { throw new NotImplementedException(); }
+        public Transform popupContainer;
+        public GameObject upgradeView;
+        public GameObject rewardTextFX;
+        public GameObject survivorsView;
+        public GameObject survivorSelectView;
+        public GameObject characterDetailsView;
+
+        void Awake()
+        {
+            instance = this;
+        }
+
+        /// <summary>
+        /// Opens a copy of the popup prefab Resources/Popups/id with its Title and Text set; its button closes it.
+        /// </summary>
+        public void Popup(string title, string text, string id)
+        {
+            GameObject popup = Instantiate(Resources.Load<GameObject>("Popups/" + id));
+            popup.name = id;
+            popup.transform.SetParent(popupContainer, false);
+            popup.transform.Find("Title").GetComponent<TextMeshProUGUI>().text = title;
+            popup.transform.Find("Text").GetComponent<TextMeshProUGUI>().text = text;
+            popup.GetComponent<Button>().onClick.AddListener(() => Destroy(popup));
+        }
+
+        public void TriggerFX(string id, Transform parent, Vector3 position, string text) { throw new System.NotImplementedException(); }
+        public void TriggerStringFX(string text, Transform parent) { throw new System.NotImplementedException(); }
+        public void TriggerSpeechBubble(string text, Transform speaker) { throw new System.NotImplementedException(); }
+        public void DispenseCoins(GameObject source, int amount, float time, float delay) { throw new System.NotImplementedException(); }
+        public void ShowCharacterDetails(string id) { throw new System.NotImplementedException(); }
+
+        public void HideUpgradeView() { Hide(upgradeView); }
+        public void HideRewardTextFX() { Hide(rewardTextFX); }
+        public void HideSurvivorsView() { Hide(survivorsView); }
+        public void HideSurvivorSelectView() { Hide(survivorSelectView); }
+        public void HideCharacterDetailsView() { Hide(characterDetailsView); }
+
+        static void Hide(GameObject view)
+        {
+            if (view != null)
+            {
+                view.SetActive(false);
+            }
+        }
     }
 }

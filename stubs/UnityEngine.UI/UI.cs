@@ -8,15 +8,36 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
+    /// <summary>An event with the calls bound in the inspector (persistent: saved with the scene and
+    /// cloned with it) and those added by scripts at run time.</summary>
+    [Serializable]
     public class UnityEvent
     {
+        [Serializable]
+        public class PersistentCall
+        {
+            public Object target;
+            public string methodName;
+        }
+
+        public List<PersistentCall> persistentCalls = new List<PersistentCall>();
+        [NonSerialized]
         readonly List<UnityAction> listeners = new List<UnityAction>();
+
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
 
+        /// <summary>Binds a script's method as the inspector does.</summary>
+        public void AddPersistentListener(UnityAction call)
+            => persistentCalls.Add(new PersistentCall { target = (Object)call.Target, methodName = call.Method.Name });
+
         public void Invoke()
         {
+            foreach (var call in persistentCalls.ToArray())
+            {
+                if (call.target is MonoBehaviour mb && mb != null) Engine.CallByName(mb, call.methodName, null);
+            }
             foreach (var call in listeners.ToArray()) call();
         }
     }
@@ -36,9 +57,9 @@ namespace UnityEngine.UI
 
     public class Button : Behaviour
     {
+        [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
 
-        [NonSerialized]
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 

@@ -1,0 +1,10 @@
+using ALRIRIO;
+using UnityEngine;
+
+/// <summary>The example's debug buttons: they give the player coins and wood on the current island, as playing would.</summary>
+public class Cheats : MonoBehaviour
+{
+    void AddCoins(double amount) => PlayerController.instance.AddCoins(amount, GameController.instance.currentLevel);
+
+    void AddWood(double amount) => PlayerController.instance.AddResource("wood", amount, GameController.instance.currentLevel);
+}
