@@ -17,6 +17,7 @@ static class Program
     const float FrameTime = 0.1f;
     static readonly Dictionary<string, string> shown = new Dictionary<string, string>();
     static readonly HashSet<string> seen = new HashSet<string>();
+    static readonly HashSet<string> walked = new HashSet<string>();
 
     static int Main(string[] args)
     {
@@ -93,6 +94,7 @@ static class Program
     static void PrintChanges()
     {
         seen.Clear();
+        walked.Clear();
         foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
             if (root.parent != null) continue;
@@ -109,13 +111,15 @@ static class Program
     static void Walk(Transform t, string path)
     {
         if (!t.gameObject.activeInHierarchy) return;
+        for (int n = 2; walked.Contains(path); n++) path = path.Split('#')[0] + "#" + n;
+        walked.Add(path);
         int before = seen.Count;
         var text = t.GetComponent<TextMeshProUGUI>();
         if (text != null) Show(path + " text", "\"" + text.text + "\"" + Describe(text.color));
         var mesh = t.GetComponent<MeshFilter>();
         if (mesh != null) Show(path + " mesh", mesh.mesh.vertexCount + " vertices, " + mesh.mesh.triangles.Length / 3 + " triangles");
         var image = t.GetComponent<Image>();
-        if (image != null) Show(path + " image", image.enabled ? "shown" : "off");
+        if (image != null) Show(path + " image", image.enabled ? (image.sprite != null ? image.sprite.name : "shown") : "off");
         var slider = t.GetComponent<Slider>();
         if (slider != null) Show(path + " slider", slider.value.ToString("0.00", CultureInfo.InvariantCulture));
         if (t.GetComponent<Camera>() != null) Show(path + " position", t.position.ToString());

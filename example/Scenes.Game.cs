@@ -24,10 +24,15 @@ public static partial class Scenes
         ButtonWith(popup, popup.AddComponent<MissionCompletePopupUI>().CompleteMissionStep);
         Resources.Register("Popups/missionComplete", Engine.MakePrefab(popup));
 
+        Add<SuperPowerController>("SuperPowers");
         var characters = Add<ALRIRIO.CharacterController>("Characters");
-        Character iffy = Add<Character>("Iffy", characters.transform);
-        iffy.id = "iffy";
-        Add<Character>("Jenny", characters.transform).id = "jenny";
+        var iffy = AddSurvivor(characters, "iffy", "Iffy", 1, "Taps give 50 times the coins.");
+        var jenny = AddSurvivor(characters, "jenny", "Jenny", 0, "Fish bite twice as often.");
+        AddSuperPowerCard("IffyCard", ui, iffy);
+        AddSuperPowerCard("JennyCard", ui, jenny);
+        Obj("MasterCanvas");
+        Resources.Register("FX/coin", Engine.MakePrefab(Obj("CoinFX")));
+        AddAchievement(ui);
 
         var dialogues = Add<DialogueController>("Dialogues", ui);
         dialogues.dialogueText = Text("DialogueText", dialogues.transform);
@@ -92,6 +97,55 @@ public static partial class Scenes
         hut.gameObject.AddComponent<Unit>().id = "hut1";
         hut.gameObject.AddComponent<Levelable>();
         Add<IslandUnlocker>("IslandUnlocker");
+    }
+
+    static Character AddSurvivor(ALRIRIO.CharacterController characters, string id, string title, int cards, string power)
+    {
+        var survivor = Add<Character>(title, characters.transform);
+        survivor.id = id;
+        survivor.title = title;
+        survivor.cardsCollected = cards;
+        survivor.icon = Resources.Load<Sprite>("Actors/" + id);
+        survivor.superPower = new SuperPower { title = "Tap Boost", description = power, baseLifetime = 60, baseCooldown = 600, type = SuperPowerType.TapBoost };
+        return survivor;
+    }
+
+    /// <summary>A survivor's super power card: icon, title, status, timer and the signs of an active power; a tap uses the power.</summary>
+    static void AddSuperPowerCard(string name, Transform parent, Character survivor)
+    {
+        var card = Add<SuperPowerUI>(name, parent);
+        card.character = survivor;
+        card.icon = Add<Image>("Icon", card.transform);
+        card.title = Text("Title", card.transform);
+        card.description = Text("Description", card.transform);
+        card.activeSign = Add<Image>("ActiveSign", card.transform);
+        card.timer = Text("Timer", card.transform);
+        card.activeFX = Add<Image>("ActiveFX", card.transform);
+        ButtonWith(card.gameObject, card.Use);
+    }
+
+    /// <summary>An achievement card of three tiers, with its stars, their effects and its progress.</summary>
+    static void AddAchievement(Transform parent)
+    {
+        var card = Add<AchievementUI>("CoinsAchievement", parent);
+        card.gameObject.AddComponent<DoozyUI.UIElement>();
+        card.data = new Achievement { id = "coins", type = AchievementProgressType.CollectCoins, targets = new double[] { 100, 500, 2000 } };
+        card.titleText = "Coin collector";
+        card.descriptionText = "Collect coins on your islands.";
+        card.rewardsCoins = new double[] { 10, 50, 100 };
+        card.rewardsGems = new[] { 1, 2, 5 };
+        card.title = Text("Title", card.transform);
+        card.description = Text("Description", card.transform);
+        card.rewards = Text("Rewards", card.transform);
+        card.progress = Add<Slider>("Progress", card.transform);
+        card.progressText = Text("ProgressText", card.transform);
+        card.starsContainer = Obj("Stars", card.transform).transform;
+        card.starEffect = new ParticleSystem[3];
+        for (int i = 0; i < 3; i++)
+        {
+            Add<Image>("Star" + (i + 1), card.starsContainer);
+            card.starEffect[i] = Add<ParticleSystem>("StarEffect" + (i + 1), card.transform);
+        }
     }
 
     /// <summary>A row of the mission list: its data, title, three status icons, progress and reward.</summary>

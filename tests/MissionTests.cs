@@ -88,9 +88,10 @@ public class MissionTests
         Assert.True(Row(1).data.completed);
         GameHost.Click("missionComplete");
 
+        int cards = ALRIRIO.CharacterController.instance.GetCharacter("iffy").cardsCollected;
         Send("AddWood", 1);
         Assert.True(Row(2).data.completed);
-        Assert.Equal(3, ALRIRIO.CharacterController.instance.GetCharacter("iffy").cardsCollected);
+        Assert.Equal(cards + 3, ALRIRIO.CharacterController.instance.GetCharacter("iffy").cardsCollected);
     }
 
     [Fact]

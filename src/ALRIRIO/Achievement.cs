@@ -14,6 +14,15 @@ namespace ALRIRIO
         public double progress;
         public int stars;
 
-        public void CheckStatus() { throw new NotImplementedException(); }
+        /// <summary>
+        /// Keeps the stars within the tiers the achievement has.
+        /// </summary>
+        public void CheckStatus()
+        {
+            if (targets != null && stars > targets.Length)
+            {
+                stars = targets.Length;
+            }
+        }
     }
 }

@@ -1,13 +1,16 @@
-using UnityEngine;
-
 namespace ALRIRIO
 {
     /// <summary>
     /// Tells the achievements what the player has done.
     /// </summary>
-    public class AchievementsController : MonoBehaviour
+    public class AchievementsController
     {
         public delegate void AchievementProgressEvent(AchievementProgressType type, double amount);
         public static event AchievementProgressEvent OnAchievementProgressEvent;
+
+        public static void ReportProgress(AchievementProgressType type, double amount)
+        {
+            OnAchievementProgressEvent?.Invoke(type, amount);
+        }
     }
 }

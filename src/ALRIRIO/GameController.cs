@@ -26,10 +26,12 @@ namespace ALRIRIO
         public string saveFileName = "gamestate.json";
 
         string SavePath => Path.Combine(Application.persistentDataPath, saveFileName);
+        readonly NotificationManager notifications = new NotificationManager();
 
         void Awake()
         {
             instance = this;
+            notifications.Initialize();
         }
 
         /// <summary>
@@ -55,11 +57,28 @@ namespace ALRIRIO
             PlayerController.instance.GameResumed();
         }
 
+        /// <summary>
+        /// On pause the state is saved and each found survivor whose power cools down gets a
+        /// reminder for when it is ready (id 100 + its place among the survivors); on resume the
+        /// reminders are cancelled.
+        /// </summary>
         void OnApplicationPause(bool paused)
         {
-            if (paused)
+            if (!paused)
             {
-                SaveGameState();
+                notifications.CancelNotifications();
+                return;
+            }
+            SaveGameState();
+            int charIndex = 0;
+            foreach (Character character in CharacterController.instance.GetCharacters().Values)
+            {
+                SuperPower power = character.superPower;
+                if (character.cardsCollected > 0 && power.cooldown > 0)
+                {
+                    notifications.SendNotificationInSeconds(100 + charIndex, character.title, power.title + " is ready again!", power.lifetime + power.cooldown);
+                }
+                charIndex++;
             }
         }
 

@@ -53,6 +53,7 @@ namespace ALRIRIO
             data.GetIsland(level).coins += amount;
             OnResourceCollectedAction?.Invoke(Resource.Coin, level);
             MissionController.ReportProgress(MissionType.CollectGold, amount);
+            AchievementsController.ReportProgress(AchievementProgressType.CollectCoins, amount);
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
@@ -12,6 +13,7 @@ namespace ALRIRIO
         public static UIController instance;
 
         public Transform popupContainer;
+        public float fxLifetime = 1f;
         public GameObject upgradeView;
         public GameObject rewardTextFX;
         public GameObject survivorsView;
@@ -36,10 +38,40 @@ namespace ALRIRIO
             popup.GetComponent<Button>().onClick.AddListener(() => Destroy(popup));
         }
 
-        public void TriggerFX(string id, Transform parent, Vector3 position, string text) { throw new System.NotImplementedException(); }
+        /// <summary>
+        /// Shows a copy of the effect prefab Resources/FX/id at the position under parent, with the
+        /// text on it where it has one, for fxLifetime seconds.
+        /// </summary>
+        public void TriggerFX(string id, Transform parent, Vector3 position, string text)
+        {
+            GameObject fx = Instantiate(Resources.Load<GameObject>("FX/" + id), position, Quaternion.identity);
+            fx.transform.SetParent(parent);
+            TextMeshProUGUI label = fx.GetComponent<TextMeshProUGUI>();
+            if (label != null)
+            {
+                label.text = text;
+            }
+            StartCoroutine(DestroyAfter(fx, fxLifetime));
+        }
+
+        IEnumerator DestroyAfter(GameObject target, float seconds)
+        {
+            yield return new WaitForSeconds(seconds);
+            Destroy(target);
+        }
         public void TriggerStringFX(string text, Transform parent) { throw new System.NotImplementedException(); }
         public void TriggerSpeechBubble(string text, Transform speaker) { throw new System.NotImplementedException(); }
-        public void DispenseCoins(GameObject source, int amount, float time, float delay) { throw new System.NotImplementedException(); }
+        /// <summary>
+        /// Bursts amount coins from the object over time seconds after delay, through a CoinDispenser
+        /// put on it and removed once done.
+        /// </summary>
+        public void DispenseCoins(GameObject source, int amount, float time, float delay)
+        {
+            CoinDispenser dispenser = source.AddComponent<CoinDispenser>();
+            dispenser.coinDispensionPoint = source.transform;
+            dispenser.DispenseAfterDelay(amount, time, delay);
+            dispenser.DestroyAfterDelay(delay + time);
+        }
         public void ShowCharacterDetails(string id) { throw new System.NotImplementedException(); }
 
         public void HideUpgradeView() { Hide(upgradeView); }

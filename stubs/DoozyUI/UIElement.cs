@@ -1,23 +1,14 @@
 // Stand-in for the DoozyUI package: a UI element that is shown or hidden (its object switched on or
-// off), and the master canvas that popups are parented to.
+// off, without animation), and the master canvas that popups are parented to.
 using UnityEngine;
 
 namespace DoozyUI
 {
     public class UIElement : MonoBehaviour
     {
-        /// <summary>Whether the element shows now.</summary>
-        public bool isVisible = true;
+        public void Show(bool instantAction) => gameObject.SetActive(true);
 
-        public void Show(bool instantAction)
-        {
-            isVisible = true;
-        }
-
-        public void Hide(bool instantAction)
-        {
-            isVisible = false;
-        }
+        public void Hide(bool instantAction) => gameObject.SetActive(false);
     }
 
     public static class UIManager

@@ -1,5 +1,6 @@
 // Stand-in for the device's local notification service (a notification plug-in): it keeps the
-// channels made, the notifications scheduled and the ids cancelled, for the host to read.
+// channels made, the notifications scheduled and the ids cancelled, for the host to read, and
+// prints to the debug log what it schedules and what a cancel removes.
 using System;
 using System.Collections.Generic;
 
@@ -27,11 +28,12 @@ namespace PartaGames.Android
         {
             scheduled.RemoveAll(n => n.id == id);
             scheduled.Add(new Notification { channelId = channelId, title = title, description = description, when = when, id = id });
+            UnityEngine.Debug.Log("notification " + id + " scheduled in " + Math.Round((when - DateTime.Now).TotalSeconds) + " s: " + title + ": " + description);
         }
 
         public static void CancelNotification(int id)
         {
-            scheduled.RemoveAll(n => n.id == id);
+            if (scheduled.RemoveAll(n => n.id == id) > 0) UnityEngine.Debug.Log("notification " + id + " cancelled");
             cancelled.Add(id);
         }
     }
