@@ -45,6 +45,8 @@ public static partial class Scenes
         AddMission(missions, new MissionData { id = "m2", title = "Build a harbor", type = MissionType.BuildHarbors, targetId = "Harbor1", rewardType = MissionRewardType.ChestIffy, rewardAmount = 3 });
         AddMission(missions, new MissionData { id = "m3", title = "Collect 50 wood", type = MissionType.CollectWood, target = 50, rewardType = MissionRewardType.CoinsWood, rewardAmount = 100, woodRewardAmount = 20 });
 
+        AddShop(ui);
+
         var unlockable = Obj("UnlockableUnits");
         var harbor = Obj("Harbor1", unlockable.transform, 20, 0);
         harbor.AddComponent<Unit>().id = "Harbor1";
@@ -97,6 +99,49 @@ public static partial class Scenes
         hut.gameObject.AddComponent<Unit>().id = "hut1";
         hut.gameObject.AddComponent<Levelable>();
         Add<IslandUnlocker>("IslandUnlocker");
+    }
+
+    /// <summary>The store, and the shop's bundle offer: three bundles (one on sale) shown in turn for 30 s each.</summary>
+    static void AddShop(Transform parent)
+    {
+        Add<IAPController>("Store");
+        var shop = Add<IAPBundleRotationUI>("Shop", parent);
+        shop.rotationTimePerBundle = 30;
+        shop.timer = Text("BundleTimer", shop.transform);
+        shop.IAPBundleUIContainer = Obj("BundleSlot", shop.transform).transform;
+        shop.IAPBundleDataContainer = Obj("BundleData", shop.transform).transform;
+        AddBundle(shop, "bundle.starter", "Starter pack", "5000 coins and 50 gems", 4.99f, 1.99f, new IAPObject.IAPDict { { IAPBundleContentType.Coins, 5000 }, { IAPBundleContentType.Gems, 50 } });
+        AddBundle(shop, "bundle.gems", "Gem chest", "200 gems", 4.99f, 4.99f, new IAPObject.IAPDict { { IAPBundleContentType.Gems, 200 } });
+        AddBundle(shop, "bundle.mega", "Mega pack", "50000 coins and 500 gems", 9.99f, 9.99f, new IAPObject.IAPDict { { IAPBundleContentType.Coins, 50000 }, { IAPBundleContentType.Gems, 500 } });
+
+        var offer = Add<IAPBundleUI>("BundleOffer");
+        offer.title = Text("Title", offer.transform);
+        offer.description = Text("Description", offer.transform);
+        offer.originalPriceText = Text("OriginalPrice", offer.transform);
+        offer.priceText = Text("Price", offer.transform);
+        offer.valueText = Text("Value", offer.transform);
+        offer.icon = Add<Image>("Icon", offer.transform);
+        offer.icon2 = Add<Image>("Icon2", offer.transform);
+        offer.icon3 = Add<Image>("Icon3", offer.transform);
+        offer.icon4 = Add<Image>("Icon4", offer.transform);
+        offer.icon5 = Add<Image>("Icon5", offer.transform);
+        offer.iconSecondary = Add<Image>("IconSecondary", offer.transform);
+        offer.iconTertiary = Add<Image>("IconTertiary", offer.transform);
+        ButtonWith(offer.gameObject, offer.Buy);
+        shop.pfIAPBundleUI = Engine.MakePrefab(offer);
+    }
+
+    static void AddBundle(IAPBundleRotationUI shop, string id, string title, string description, float originalPrice, float price, IAPObject.IAPDict content)
+    {
+        var bundle = ScriptableObject.CreateInstance<IAPObject>();
+        bundle.id = id;
+        bundle.title = title;
+        bundle.description = description;
+        bundle.originalPrice = originalPrice;
+        bundle.price = price;
+        bundle.content = content;
+        bundle.icon = Resources.Load<Sprite>("Bundles/" + id);
+        Add<IAPBundleDataUI>(title, shop.IAPBundleDataContainer).bundle = bundle;
     }
 
     static Character AddSurvivor(ALRIRIO.CharacterController characters, string id, string title, int cards, string power)

@@ -80,9 +80,9 @@ namespace ALRIRIO
                     // game time and only while this object is active; time spent disabled is not
                     // counted.
                     PlayerController.instance.data.iapBundleLifetime -= 0.5;
-                    // Also retries while no bundle is loaded, so an empty or failed load is
-                    // attempted again every half second.
-                    if (PlayerController.instance.data.iapBundleLifetime < 0d || !bundleLoaded)
+                    // Also rotates after a purchase, and retries while no bundle is loaded, so an
+                    // empty or failed load is attempted again every half second.
+                    if (PlayerController.instance.data.iapBundleLifetime < 0d || !bundleLoaded || PlayerController.instance.data.iapBundleBought > 0)
                     {
                         CheckBundleRotationStatus();
                     }

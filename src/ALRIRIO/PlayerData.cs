@@ -14,7 +14,10 @@ namespace ALRIRIO
         public double liveOpsScore1;
         public double liveOpsScore2;
         public double liveOpsScore3;
-        public double iapBundleLifetime;
+        /// <summary>
+        /// Seconds left for the bundle on offer; a new player's first bundle has none, so the shop starts one.
+        /// </summary>
+        public double iapBundleLifetime = -1;
         public int iapBundleBought;
         public string currentIAPBundleId = string.Empty;
         public int gems;

@@ -22,12 +22,14 @@ namespace UnityEngine
         /// <summary>Seconds of game time since Reset.</summary>
         public static double CurrentTime => now;
 
-        /// <summary>Unloads the scene (its scripts get OnDisable) and empties the clock, as a new play session.</summary>
+        /// <summary>Unloads the scene (its scripts get OnDisable, its objects are destroyed) and empties
+        /// the clock, as a new play session.</summary>
         public static void Reset()
         {
             foreach (var go in roots.ToArray())
             {
                 if (go.activeInHierarchy) DeactivateHierarchy(go);
+                MarkDestroyed(go);
             }
             roots.Clear();
             coroutines.Clear();
