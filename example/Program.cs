@@ -1,4 +1,6 @@
-// The example: does the engine's part for a scene built in code. It reads lines from standard input
+// The example: does the engine's part for a scene built in code (the first argument: demo or game;
+// a second one names the events file of the live-ops server stand-in that it then starts on
+// 127.0.0.1 for the game). It reads lines from standard input
 //   wait SECONDS            runs frames for that long
 //   touch NAME / hover NAME the mouse pressed / moved over that object
 //   click NAME              presses the Button on that object
@@ -24,6 +26,8 @@ static class Program
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         string scene = args.Length > 0 ? args[0] : "demo";
+        using var liveOps = args.Length > 1 ? LiveOps.LiveOpsServer.Start(args[1]) : null;
+        Scenes.LiveOpsServerUrl = liveOps?.Url ?? "";
         Application.logMessageReceived = (text, stack, type) => Console.WriteLine((type == LogType.Log ? "log: " : type + ": ") + text);
         Engine.Reset();
         switch (scene)

@@ -46,6 +46,7 @@ public static partial class Scenes
         AddMission(missions, new MissionData { id = "m3", title = "Collect 50 wood", type = MissionType.CollectWood, target = 50, rewardType = MissionRewardType.CoinsWood, rewardAmount = 100, woodRewardAmount = 20 });
 
         AddShop(ui);
+        AddLiveOps(ui, uiController);
 
         var unlockable = Obj("UnlockableUnits");
         var harbor = Obj("Harbor1", unlockable.transform, 20, 0);
@@ -101,6 +102,54 @@ public static partial class Scenes
         Add<IslandUnlocker>("IslandUnlocker");
     }
 
+    /// <summary>Where the live-ops server listens (the example and the tests start the stand-in); empty: unreachable.</summary>
+    public static string LiveOpsServerUrl = "";
+
+    /// <summary>The live-ops controller, the three event tiles, the event view with its prize tiers, and the survivor details view.</summary>
+    static void AddLiveOps(Transform parent, UIController uiController)
+    {
+        Add<LiveOpsController>("LiveOps").serverUrl = LiveOpsServerUrl;
+        for (int slot = 1; slot <= 3; slot++)
+        {
+            var tile = Add<LiveOpsTileUI>("EventTile" + slot, parent);
+            tile.liveOpsSlot = slot;
+            tile.title = Text("Title", tile.transform);
+        }
+
+        var view = Add<LiveOpsUI>("EventView", parent);
+        foreach (var name in new[] { "title", "description", "startTime", "endTime", "timeLeft", "ranking", "score", "eventInfoButton" })
+        {
+            typeof(LiveOpsUI).GetField(name).SetValue(view, Text(char.ToUpper(name[0]) + name.Substring(1), view.transform));
+        }
+        view.connectingOverlay = Obj("Connecting", view.transform);
+        AddPrizeTier(view.transform, 1, new LiveOpsPrize { rankRequired = 1, description = "The winner", gems = 100, card1Id = "iffy", card1Count = 5, idleCoinToken1 = 2 });
+        AddPrizeTier(view.transform, 2, new LiveOpsPrize { rankRequired = 3, description = "Top three", gems = 50, card1Id = "jenny", card1Count = 2 });
+        AddPrizeTier(view.transform, 3, new LiveOpsPrize { rankRequired = 10, description = "Top ten", gems = 10 });
+
+        uiController.characterDetailsView = Obj("CharacterDetails", parent);
+        uiController.characterTitle = Text("Title", uiController.characterDetailsView.transform);
+        uiController.characterDescription = Text("Description", uiController.characterDetailsView.transform);
+        uiController.characterImage = Add<Image>("Image", uiController.characterDetailsView.transform);
+        uiController.characterDetailsView.SetActive(false);
+    }
+
+    static void AddPrizeTier(Transform parent, int n, LiveOpsPrize prize)
+    {
+        var tier = Add<LiveOpsPrizeUI>("PrizeTier" + n, parent);
+        tier.prize = prize;
+        tier.tier = Text("Tier", tier.transform);
+        tier.description = Text("Description", tier.transform);
+        tier.highLight = Add<Image>("Highlight", tier.transform);
+        tier.highLight.enabled = false;
+        tier.grid = Add<GridLayoutGroup>("Grid", tier.transform);
+        foreach (var part in new[] { "card1", "card2", "card3", "card4", "gem", "idleToken1", "idleToken2", "idleToken3" })
+        {
+            var icon = Add<Image>(char.ToUpper(part[0]) + part.Substring(1) + "Icon", tier.grid.transform);
+            typeof(LiveOpsPrizeUI).GetField(part + "Icon").SetValue(tier, icon);
+            typeof(LiveOpsPrizeUI).GetField(part + "Count").SetValue(tier, Text("Count", icon.transform));
+        }
+    }
+
     /// <summary>The store, and the shop's bundle offer: three bundles (one on sale) shown in turn for 30 s each.</summary>
     static void AddShop(Transform parent)
     {
@@ -149,6 +198,7 @@ public static partial class Scenes
         var survivor = Add<Character>(title, characters.transform);
         survivor.id = id;
         survivor.title = title;
+        survivor.description = title + " washed up on the island.";
         survivor.cardsCollected = cards;
         survivor.icon = Resources.Load<Sprite>("Actors/" + id);
         survivor.superPower = new SuperPower { title = "Tap Boost", description = power, baseLifetime = 60, baseCooldown = 600, type = SuperPowerType.TapBoost };

@@ -33,10 +33,10 @@ namespace ALRIRIO
                         lopsEvent = LiveOpsController.instance.currentEvent1;
                         break;
                     case 2:
-                        lopsEvent = LiveOpsController.instance.currentEvent1;
+                        lopsEvent = LiveOpsController.instance.currentEvent2;
                         break;
                     case 3:
-                        lopsEvent = LiveOpsController.instance.currentEvent1;
+                        lopsEvent = LiveOpsController.instance.currentEvent3;
                         break;
                     default: break;
                 }

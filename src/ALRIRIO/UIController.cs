@@ -19,6 +19,9 @@ namespace ALRIRIO
         public GameObject survivorsView;
         public GameObject survivorSelectView;
         public GameObject characterDetailsView;
+        public TextMeshProUGUI characterTitle;
+        public TextMeshProUGUI characterDescription;
+        public Image characterImage;
 
         void Awake()
         {
@@ -72,7 +75,17 @@ namespace ALRIRIO
             dispenser.DispenseAfterDelay(amount, time, delay);
             dispenser.DestroyAfterDelay(delay + time);
         }
-        public void ShowCharacterDetails(string id) { throw new System.NotImplementedException(); }
+        /// <summary>
+        /// Opens the details view of the survivor: its title, description and image.
+        /// </summary>
+        public void ShowCharacterDetails(string id)
+        {
+            Character character = CharacterController.instance.GetCharacter(id);
+            characterTitle.text = character.title;
+            characterDescription.text = character.description;
+            characterImage.sprite = character.image;
+            characterDetailsView.SetActive(true);
+        }
 
         public void HideUpgradeView() { Hide(upgradeView); }
         public void HideRewardTextFX() { Hide(rewardTextFX); }
