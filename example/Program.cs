@@ -28,8 +28,9 @@ static class Program
         string scene = args.Length > 0 ? args[0] : "demo";
         using var liveOps = args.Length > 1 ? LiveOps.LiveOpsServer.Start(args[1]) : null;
         Scenes.LiveOpsServerUrl = liveOps?.Url ?? "";
-        Application.logMessageReceived = (text, stack, type) => Console.WriteLine((type == LogType.Log ? "log: " : type + ": ") + text);
+        Application.logMessageReceived = (text, stack, type) => Console.WriteLine((type == LogType.Log ? "log: " : type + ": ") + text + (type == LogType.Exception ? "\n" + stack : ""));
         Engine.Reset();
+        UnityEngine.Random.InitState(1);
         switch (scene)
         {
             case "demo": Engine.Load(Scenes.Demo); break;
@@ -126,8 +127,16 @@ static class Program
         if (image != null) Show(path + " image", image.enabled ? (image.sprite != null ? image.sprite.name : "shown") : "off");
         var slider = t.GetComponent<Slider>();
         if (slider != null) Show(path + " slider", slider.value.ToString("0.00", CultureInfo.InvariantCulture));
-        if (t.GetComponent<Camera>() != null) Show(path + " position", t.position.ToString());
+        if (t.GetComponent<Camera>() != null || t.GetComponent<UnityEngine.AI.NavMeshAgent>() != null) Show(path + " position", t.position.ToString());
+        var animator = t.GetComponent<Animator>();
+        if (animator != null && animator.currentState != null) Show(path + " animation", animator.currentState);
+        var bar = t.GetComponent<ALRIRIO.ProgressBarUI>();
+        if (bar != null && bar.progressBar != null) Show(path + " progress", bar.currentProgress.ToString("0.00", CultureInfo.InvariantCulture));
+        var particles = t.GetComponent<ParticleSystem>();
+        if (particles != null) Show(path + " particles", particles.particleCount + (particles.isPlaying ? " playing" : ""));
         if (seen.Count == before) Show(path, "shown");
+        else if (!shown.ContainsKey(path)) shown[path] = "shown";
+        seen.Add(path);
         foreach (Transform child in t) Walk(child, path + "/" + child.name);
     }
 

@@ -41,7 +41,7 @@ public static partial class Scenes
         intro.GetComponent<DialogueSequenceDataUI>().dialogue = new DialogueSequenceDataUI.DialogueDict { { "1", "Look, a harbor!" }, { "2", "Let us build boats." } };
 
         var missions = Add<MissionController>("Missions", ui);
-        AddMission(missions, new MissionData { id = "m1", title = "Collect 100 coins", type = MissionType.CollectGold, target = 100, rewardType = MissionRewardType.Coins, rewardAmount = 50, tutorialStep = 2, dialogueSequenceOnSuccess = "intro", moveCameraToAfterCompletion = new Vector3(5, 0, -10), unlockAfterCompletion = { "Harbor1" } });
+        AddMission(missions, new MissionData { id = "m1", title = "Collect 100 coins", type = MissionType.CollectGold, target = 100, rewardType = MissionRewardType.Coins, rewardAmount = 50, tutorialStep = 1, dialogueSequenceOnSuccess = "intro", moveCameraToAfterCompletion = new Vector3(5, 0, -10), unlockAfterCompletion = { "Harbor1", "Companion" } });
         AddMission(missions, new MissionData { id = "m2", title = "Build a harbor", type = MissionType.BuildHarbors, targetId = "Harbor1", rewardType = MissionRewardType.ChestIffy, rewardAmount = 3 });
         AddMission(missions, new MissionData { id = "m3", title = "Collect 50 wood", type = MissionType.CollectWood, target = 50, rewardType = MissionRewardType.CoinsWood, rewardAmount = 100, woodRewardAmount = 20 });
 
@@ -56,6 +56,17 @@ public static partial class Scenes
         var pointer = Add<TutorialPointerUI>("HarborPointer", null, 20, 2);
         pointer.missionId = "m1";
         pointer.targetObjectId = "Harbor1";
+        AddCompanion(unlockable.transform, uiController);
+        AddFishing();
+        Add<FogOfWar>("Fog", null, 0, 20);
+        var route = Add<RouteDetailsUI>("RouteDetails", ui);
+        route.parent = new Route { currentVehicle = new RouteVehicle { cargoSizeLevel = 1 } };
+        for (int level = 1; level <= 3; level++)
+        {
+            var cargo = Add<RouteVehicleCargoButton>("CargoLevel" + level, route.transform);
+            cargo.level = level;
+            cargo.unlockButton = Add<Button>("Unlock", cargo.transform);
+        }
 
         var loading = Add<LoadGame>("LoadingScreen", ui);
         loading.loadingText = Text("LoadingText", loading.transform);
@@ -191,6 +202,62 @@ public static partial class Scenes
         bundle.content = content;
         bundle.icon = Resources.Load<Sprite>("Bundles/" + id);
         Add<IAPBundleDataUI>(title, shop.IAPBundleDataContainer).bundle = bundle;
+    }
+
+    /// <summary>The companion (unlocked by the first mission), its waypoints and the speech bubble it talks in.</summary>
+    static void AddCompanion(Transform unlockable, UIController uiController)
+    {
+        var companion = Obj("Companion", unlockable, 0, -10);
+        companion.AddComponent<Unit>().id = "Companion";
+        companion.AddComponent<UnlockableUnit>();
+        companion.AddComponent<CharacterAvatar>();
+        var ai = companion.AddComponent<CharacterAI>();
+        ai.animator = companion.AddComponent<Animator>();
+        ai.shouts = new System.Collections.Generic.List<string> { "Fish are biting!", "Need more wood!", "What a view!" };
+        ai.waypoints = new GameObject[3];
+        for (int i = 0; i < 3; i++) ai.waypoints[i] = Obj("Waypoint" + (i + 1), null, i * 4, -10);
+        ai.target = ai.waypoints[0].transform;
+        companion.SetActive(false);
+
+        var bubble = Add<SpeechBubble>("SpeechBubble");
+        bubble.gameObject.AddComponent<DoozyUI.UIElement>();
+        bubble.message = Text("Message", bubble.transform);
+        bubble.gameObject.SetActive(false);
+        uiController.speechBubble = bubble;
+        var floating = Text("FloatingText", null);
+        Resources.Register("FX/string", Engine.MakePrefab(floating.gameObject));
+    }
+
+    /// <summary>A fishing spot that spawns buoys (with their fish and progress bar), the fishes' target, and a sparkle to tap.</summary>
+    static void AddFishing()
+    {
+        Obj("ProductTarget", null, 30, -5);
+        var spot = Add<FishingSpot>("FishingSpot", null, -10, -5);
+        spot.radius = 2;
+        spot.gameObject.AddComponent<TouchListener>();
+        spot.gameObject.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+        spot.touchAnimator = spot.gameObject.AddComponent<Animator>();
+
+        var buoy = Add<FishCatchable>("Buoy");
+        buoy.gameObject.AddComponent<TouchListener>();
+        buoy.gameObject.AddComponent<BoxCollider>();
+        buoy.buoy = Add<Animator>("BuoyModel", buoy.transform);
+        buoy.buoy.gameObject.AddComponent<MeshRenderer>();
+        buoy.tapFX = Add<ParticleSystem>("TapFX", buoy.transform);
+        var fish = Obj("Fish1", buoy.transform);
+        fish.AddComponent<UnityEngine.AI.NavMeshAgent>();
+        fish.AddComponent<Fish>();
+        fish.SetActive(false);
+        spot.pfFishCatchable = Engine.MakePrefab(buoy);
+
+        var bar = Add<ProgressBarUI>("ProgressBar");
+        bar.container = Obj("Container", bar.transform).transform;
+        bar.progressBar = Obj("Fill", bar.container).transform;
+        Resources.Register("ProgressBar", Engine.MakePrefab(bar.gameObject));
+
+        var sparkles = Add<ParticleEffectOnTouch>("Sparkles", null, -20, -5);
+        sparkles.gameObject.AddComponent<BoxCollider>();
+        sparkles.particleSystem = sparkles.gameObject.AddComponent<ParticleSystem>();
     }
 
     static Character AddSurvivor(ALRIRIO.CharacterController characters, string id, string title, int cards, string power)

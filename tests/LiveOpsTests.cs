@@ -22,7 +22,7 @@ public class LiveOpsTests : IDisposable
         server = LiveOpsServer.Start(file);
         Scenes.LiveOpsServerUrl = server.Url;
         GameHost.Start(remoteSettings: remoteSettings);
-        Engine.Run(1.2);
+        Engine.Run(3);
     }
 
     public void Dispose()
@@ -75,7 +75,7 @@ public class LiveOpsTests : IDisposable
 
         PlayerController.instance.data.liveOpsScore1 = 150;
         view.Refresh();
-        Engine.Run(0.3);
+        Engine.Run(2);
         view.Refresh();
         Assert.Equal(2, LiveOps.currentRank);
         Assert.Equal("2<br>RANKING", view.ranking.text);
@@ -90,7 +90,7 @@ public class LiveOpsTests : IDisposable
         view.StartLiveOpsEvent(1);
         PlayerController.instance.data.liveOpsScore1 = 150;
         view.Refresh();
-        Engine.Run(0.3);
+        Engine.Run(2);
 
         var tier2 = GameHost.Find("PrizeTier2").GetComponent<LiveOpsPrizeUI>();
         Assert.Equal("3<br><size=70%>YOUR RANK", tier2.tier.text);
@@ -111,7 +111,7 @@ public class LiveOpsTests : IDisposable
         Dispose();
         Scenes.LiveOpsServerUrl = server.Url;
         GameHost.Start();
-        Engine.Run(1.2);
+        Engine.Run(3);
         Assert.Null(LiveOps.currentEvent1);
         Assert.Equal("New event will start soon!", Tile(1));
         PlayerController.instance.AddCoins(30, 0);

@@ -43,9 +43,9 @@ public class MissionTests
         Send("AddCoins", 100);
         Assert.Equal("Yay, you just completed the Collect 100 coins mission!<br>Reward: <sprite=1> 50", GameHost.Text("Text"));
         Assert.Equal(150, Player.GetCoins(0));
-        Assert.Equal(2, Player.data.currentStepInt);
+        Assert.Equal(1, Player.data.currentStepInt);
         Assert.Contains("mission_completed m1", AnalyticsController.instance.events);
-        Assert.Contains("tutorial_step step2 step2 True", AnalyticsController.instance.events);
+        Assert.Contains("tutorial_step step1 step1 True", AnalyticsController.instance.events);
         Assert.NotNull(GameController.instance.gameState.GetUnitById("Harbor1"));
         Assert.True(GameHost.Find("Harbor1").activeSelf);
     }

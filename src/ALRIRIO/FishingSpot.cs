@@ -15,7 +15,7 @@ namespace ALRIRIO {
 
         // Use this for initialization
         void Start() {
-
+            StartCoroutine(SpawnFish());
         }
 
         IEnumerator SpawnFish() {

@@ -35,13 +35,12 @@ namespace ALRIRIO
         }
 
         /// <summary>
-        /// The loading screen shows for a frame; then the saved state is read (a new game when there
-        /// is none), the scene is told once that the game is ready, and the views that follow the
-        /// state take it as on a resume.
+        /// Reads the saved state (a new game when there is none) before the other scripts start;
+        /// once the loading screen has shown for a frame the state counts as loaded, the scene is
+        /// told once that the game is ready, and the views that follow the state take it as on a resume.
         /// </summary>
         IEnumerator Start()
         {
-            yield return null;
             if (File.Exists(SavePath))
             {
                 gameState = JsonUtility.FromJson<GameState>(File.ReadAllText(SavePath));
@@ -52,6 +51,7 @@ namespace ALRIRIO
                 gameState.player.GetIsland(0).coinsPerSecond = startingCoinOutput;
             }
             PlayerController.instance.data = gameState.player;
+            yield return null;
             gameStateLoaded = true;
             OnGameInitializedEvent?.Invoke();
             PlayerController.instance.GameResumed();

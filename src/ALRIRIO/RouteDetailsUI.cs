@@ -9,6 +9,14 @@ namespace ALRIRIO
     public class RouteDetailsUI : MonoBehaviour
     {
         public Route parent;
+
+        void Start()
+        {
+            foreach (RouteVehicleCargoButton button in GetComponentsInChildren<RouteVehicleCargoButton>(true))
+            {
+                button.Initialize(this);
+            }
+        }
     }
 
     /// <summary>

@@ -14,6 +14,10 @@ namespace ALRIRIO
 
         public Transform popupContainer;
         public float fxLifetime = 1f;
+        public SpeechBubble speechBubble;
+        public Vector3 speechBubbleOffset = new Vector3(0, 2, 0);
+        public float speechBubbleTime = 3f;
+        IEnumerator hideSpeechBubble;
         public GameObject upgradeView;
         public GameObject rewardTextFX;
         public GameObject survivorsView;
@@ -62,8 +66,36 @@ namespace ALRIRIO
             yield return new WaitForSeconds(seconds);
             Destroy(target);
         }
-        public void TriggerStringFX(string text, Transform parent) { throw new System.NotImplementedException(); }
-        public void TriggerSpeechBubble(string text, Transform speaker) { throw new System.NotImplementedException(); }
+        /// <summary>
+        /// A floating text over the object (the effect Resources/FX/string).
+        /// </summary>
+        public void TriggerStringFX(string text, Transform parent)
+        {
+            TriggerFX("string", parent, parent.position, text);
+        }
+
+        /// <summary>
+        /// The speech bubble says the text over the speaker for speechBubbleTime seconds.
+        /// </summary>
+        public void TriggerSpeechBubble(string text, Transform speaker)
+        {
+            speechBubble.gameObject.SetActive(true);
+            speechBubble.message.text = text;
+            speechBubble.transform.position = speaker.position + speechBubbleOffset;
+            speechBubble.Show();
+            if (hideSpeechBubble != null)
+            {
+                StopCoroutine(hideSpeechBubble);
+            }
+            hideSpeechBubble = HideSpeechBubble();
+            StartCoroutine(hideSpeechBubble);
+        }
+
+        IEnumerator HideSpeechBubble()
+        {
+            yield return new WaitForSeconds(speechBubbleTime);
+            speechBubble.Hide();
+        }
         /// <summary>
         /// Bursts amount coins from the object over time seconds after delay, through a CoinDispenser
         /// put on it and removed once done.

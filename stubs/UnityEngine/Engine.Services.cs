@@ -105,6 +105,26 @@ namespace UnityEngine
 
     public class BoxCollider : Collider { }
 
+    public static class Physics
+    {
+        /// <summary>The nearest collider of the scene's active objects that the ray hits.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
+        {
+            hitInfo = default;
+            bool found = false;
+            foreach (var collider in Object.FindObjectsOfType<Collider>())
+            {
+                if (collider.Raycast(ray, out var hit, maxDistance) && (!found || hit.distance < hitInfo.distance))
+                {
+                    hitInfo = hit;
+                    found = true;
+                }
+            }
+            return found;
+        }
+    }
+
+    [Serializable]
     public class Material
     {
         public Color color = Color.white;
