@@ -17,7 +17,7 @@ namespace UnityEngine
             if (source == null) throw new NotSupportedException("Instantiate takes a GameObject or a component");
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = null;
-            Engine.Load(() =>
+            Engine.Build(() =>
             {
                 root = CloneObject(source, null, map);
                 root.name = source.name + "(Clone)";
@@ -26,7 +26,7 @@ namespace UnityEngine
                     if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
                 }
                 if (position.HasValue) root.transform.position = position.Value;
-            });
+            }, () => new[] { root });
             return (T)map[original];
         }
 

@@ -48,14 +48,18 @@ namespace UnityEngine
         /// Builds a scene: the objects made inside build get Awake and OnEnable only once all of
         /// them are made and wired, as a scene loaded from a file.
         /// </summary>
-        public static void Load(Action build)
+        public static void Load(Action build) => Build(build, () => roots.ToArray());
+
+        /// <summary>Runs build with Awake and OnEnable held back, then gives them to the objects
+        /// that wake returns (unless an outer build is still running).</summary>
+        internal static void Build(Action build, Func<IEnumerable<GameObject>> wake)
         {
             loading++;
             try { build(); }
             finally { loading--; }
             if (loading == 0)
             {
-                foreach (var go in roots.ToArray()) ActivateHierarchy(go);
+                foreach (var go in wake()) ActivateHierarchy(go);
             }
         }
 
