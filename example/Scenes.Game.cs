@@ -116,10 +116,11 @@ public static partial class Scenes
     /// <summary>Where the live-ops server listens (the example and the tests start the stand-in); empty: unreachable.</summary>
     public static string LiveOpsServerUrl = "";
 
-    /// <summary>The live-ops controller, the three event tiles, the event view with its prize tiers, and the survivor details view.</summary>
+    /// <summary>The live-ops controller, the three event tiles, the event view with its prize tiers and leaderboard, and the survivor details view.</summary>
     static void AddLiveOps(Transform parent, UIController uiController)
     {
-        Add<LiveOpsController>("LiveOps").serverUrl = LiveOpsServerUrl;
+        var liveOps = Add<LiveOpsController>("LiveOps");
+        liveOps.serverUrl = LiveOpsServerUrl;
         for (int slot = 1; slot <= 3; slot++)
         {
             var tile = Add<LiveOpsTileUI>("EventTile" + slot, parent);
@@ -133,6 +134,10 @@ public static partial class Scenes
             typeof(LiveOpsUI).GetField(name).SetValue(view, Text(char.ToUpper(name[0]) + name.Substring(1), view.transform));
         }
         view.connectingOverlay = Obj("Connecting", view.transform);
+        liveOps.leaderboardContainer = Obj("Leaderboard", view.transform).transform;
+        var row = Add<LiveOpsLeaderboardEntryUI>("LeaderboardEntry");
+        row.score = Text("Score", row.transform);
+        liveOps.pfLiveOpsLeaderboardEntryUI = Engine.MakePrefab(row);
         AddPrizeTier(view.transform, 1, new LiveOpsPrize { rankRequired = 1, description = "The winner", gems = 100, card1Id = "iffy", card1Count = 5, idleCoinToken1 = 2 });
         AddPrizeTier(view.transform, 2, new LiveOpsPrize { rankRequired = 3, description = "Top three", gems = 50, card1Id = "jenny", card1Count = 2 });
         AddPrizeTier(view.transform, 3, new LiveOpsPrize { rankRequired = 10, description = "Top ten", gems = 10 });

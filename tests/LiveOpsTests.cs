@@ -83,6 +83,26 @@ public class LiveOpsTests : IDisposable
     }
 
     [Fact]
+    public void RefreshShowsTheLeaderboardRowsBestFirstWithThePlayersMarkedAndReplacesEarlierRows()
+    {
+        StartWithServer();
+        var view = GameHost.Find("EventView").GetComponent<LiveOpsUI>();
+        view.StartLiveOpsEvent(1);
+        PlayerController.instance.data.liveOpsScore1 = 150;
+        view.Refresh();
+        Engine.Run(2);
+        view.Refresh();
+        Engine.Run(2);
+
+        var rows = new System.Collections.Generic.List<string>();
+        foreach (Transform row in LiveOps.leaderboardContainer) rows.Add(row.GetComponent<LiveOpsLeaderboardEntryUI>().score.text);
+        Assert.Equal(new[] {
+            "<color=#aacc00>Rank 1 > </color> <b>500",
+            "***<size=125%><color=#aacc00>Rank 2 > </color> <b>150",
+            "<color=#aacc00>Rank 3 > </color> <b>120" }, rows);
+    }
+
+    [Fact]
     public void PrizeTiersMarkThePlayersTierHideZeroRewardsAndOpenASurvivorsDetails()
     {
         StartWithServer();

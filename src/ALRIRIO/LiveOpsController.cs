@@ -17,6 +17,11 @@ namespace ALRIRIO
         /// The player's name on the leaderboards.
         /// </summary>
         public string playerNick = "Player";
+        /// <summary>
+        /// The row of the event view's leaderboard, and the container of the event view the rows go under.
+        /// </summary>
+        public LiveOpsLeaderboardEntryUI pfLiveOpsLeaderboardEntryUI;
+        public Transform leaderboardContainer;
 
         public LiveOpsEvent currentEvent1;
         public LiveOpsEvent currentEvent2;
@@ -76,8 +81,8 @@ namespace ALRIRIO
         }
 
         /// <summary>
-        /// Posts the player's score in the current event, reads the leaderboard back and takes the
-        /// player's rank from it (1 is the top place), then marks the player's prize tier.
+        /// Posts the player's score in the current event, reads the leaderboard back, shows its rows
+        /// and takes the player's rank from it (1 is the top place), then marks the player's prize tier.
         /// </summary>
         public void PostScore()
         {
@@ -100,6 +105,7 @@ namespace ALRIRIO
                 yield break;
             }
             LiveOpsLeaderboard leaderboard = LiveOpsLeaderboard.CreateFromJSON(request.downloadHandler.text);
+            ShowLeaderboard(leaderboard);
             int rank = 1;
             foreach (LiveOpsLeaderboardEntry score in leaderboard.scores)
             {
@@ -110,6 +116,27 @@ namespace ALRIRIO
             }
             currentRank = rank;
             MarkPrizeTier();
+        }
+
+        /// <summary>
+        /// One row per entry in the server's order (best first), the player's own highlighted; the
+        /// rows of an earlier read are replaced.
+        /// </summary>
+        void ShowLeaderboard(LiveOpsLeaderboard leaderboard)
+        {
+            foreach (Transform row in leaderboardContainer)
+            {
+                Destroy(row.gameObject);
+            }
+            for (int i = 0; i < leaderboard.scores.Count; i++)
+            {
+                LiveOpsLeaderboardEntryUI row = Instantiate(pfLiveOpsLeaderboardEntryUI);
+                row.transform.SetParent(leaderboardContainer, false);
+                row.data = leaderboard.scores[i];
+                row.rank = i + 1;
+                row.highlighted = row.data.nick == playerNick;
+                row.UpdateUI();
+            }
         }
 
         /// <summary>
