@@ -49,7 +49,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void FullBarPaysCoinsScaledByTapsAndRarityDispensesThemAndTheBuoyGoesFiveSecondsLater()
+    public void FullBarPaysCoinsScaledByTapsAndRarityDispensesThemAllAndTheBuoyGoesFiveSecondsLater()
     {
         StartAtStep(6);
         Random.InitState(3);
@@ -61,9 +61,15 @@ public class WorldTests
         Assert.Equal(coins + 5 * (5 * rarity) * rarity, Player.GetCoins(0));
         Assert.NotNull(buoy.GetComponent<CoinDispenser>());
         Assert.Equal("<sprite=1>" + 25 * rarity * rarity, buoy.transform.Find("FloatingText(Clone)").GetComponent<TMPro.TextMeshProUGUI>().text);
-        Engine.Run(0.5);
-        Assert.NotNull(buoy.transform.Find("CoinFX(Clone)"));
-        Engine.Run(4.5);
+        var coinsSeen = new System.Collections.Generic.HashSet<Transform>();
+        for (int frame = 0; frame < 25; frame++)
+        {
+            Engine.Frame(0.1f);
+            coinsSeen.UnionWith(buoy.transform.Cast<Transform>().Where(t => t.name == "CoinFX(Clone)"));
+        }
+        Assert.Equal(3 * rarity, coinsSeen.Count);
+        Assert.Null(buoy.GetComponent<CoinDispenser>());
+        Engine.Run(2.5);
         Assert.True(buoy == null);
     }
 

@@ -105,7 +105,21 @@ namespace ALRIRIO
             CoinDispenser dispenser = source.AddComponent<CoinDispenser>();
             dispenser.coinDispensionPoint = source.transform;
             dispenser.DispenseAfterDelay(amount, time, delay);
-            dispenser.DestroyAfterDelay(delay + time);
+            StartCoroutine(RemoveWhenDispensed(dispenser, amount, delay + time));
+        }
+
+        /// <summary>
+        /// Each coin waits at least a frame, so the dispenser goes once delay and time have passed
+        /// and one frame more a coin.
+        /// </summary>
+        IEnumerator RemoveWhenDispensed(CoinDispenser dispenser, int amount, float seconds)
+        {
+            yield return new WaitForSeconds(seconds);
+            for (int i = 0; i <= amount; i++)
+            {
+                yield return null;
+            }
+            dispenser.DestroySelf();
         }
         /// <summary>
         /// Opens the details view of the survivor: its title, description and image.
