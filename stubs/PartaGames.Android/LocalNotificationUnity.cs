@@ -10,7 +10,6 @@ namespace PartaGames.Android
     {
         public class Notification
         {
-            public string channelId, title, description;
             public DateTime when;
             public int id;
         }
@@ -27,7 +26,7 @@ namespace PartaGames.Android
         public static void SendNotification(string channelId, string title, string description, DateTime when, int id)
         {
             scheduled.RemoveAll(n => n.id == id);
-            scheduled.Add(new Notification { channelId = channelId, title = title, description = description, when = when, id = id });
+            scheduled.Add(new Notification { when = when, id = id });
             UnityEngine.Debug.Log("notification " + id + " scheduled in " + Math.Round((when - DateTime.Now).TotalSeconds) + " s: " + title + ": " + description);
         }
 

@@ -30,9 +30,9 @@ namespace UnityEngine.Networking
         public void Reset() { }
     }
 
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+        public enum Result { InProgress, Success, ConnectionError, ProtocolError }
 
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly HttpRequestMessage message;
@@ -41,7 +41,6 @@ namespace UnityEngine.Networking
 
         public Result result { get; private set; } = Result.InProgress;
         public string error { get; private set; }
-        public long responseCode { get; private set; }
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         public bool isDone => done;
 
@@ -63,34 +62,31 @@ namespace UnityEngine.Networking
         {
             if (message == null)
             {
-                Finish(Result.ConnectionError, "Cannot resolve destination host", 0, null);
+                Finish(Result.ConnectionError, "Cannot resolve destination host", null);
             }
             else
             {
                 client.SendAsync(message).ContinueWith(t =>
                 {
-                    if (t.IsFaulted) Finish(Result.ConnectionError, t.Exception.InnerException?.Message, 0, null);
+                    if (t.IsFaulted) Finish(Result.ConnectionError, t.Exception.InnerException?.Message, null);
                     else
                     {
                         var response = t.Result;
                         string text = response.Content.ReadAsStringAsync().Result;
-                        Finish(response.IsSuccessStatusCode ? Result.Success : Result.ProtocolError, response.IsSuccessStatusCode ? null : "HTTP/1.1 " + (int)response.StatusCode, (long)response.StatusCode, text);
+                        Finish(response.IsSuccessStatusCode ? Result.Success : Result.ProtocolError, response.IsSuccessStatusCode ? null : "HTTP/1.1 " + (int)response.StatusCode, text);
                     }
                 });
             }
             return new UnityWebRequestAsyncOperation(this);
         }
 
-        void Finish(Result r, string err, long code, string text)
+        void Finish(Result r, string err, string text)
         {
             result = r;
             error = err;
-            responseCode = code;
             downloadHandler.text = text;
             done = true;
             answered.Set();
         }
-
-        public void Dispose() => message?.Dispose();
     }
 }

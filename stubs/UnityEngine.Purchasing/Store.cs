@@ -9,15 +9,14 @@ using System.Text.Json;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum ProductType { Consumable }
+    public enum InitializationFailureReason { NoProductsAvailable }
+    public enum PurchaseFailureReason { PaymentDeclined }
+    public enum PurchaseProcessingResult { Complete }
 
     public class ProductDefinition
     {
         public string id;
-        public ProductType type;
     }
 
     public class ProductMetadata
@@ -75,7 +74,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            definitions.Add(new ProductDefinition { id = id, type = type });
+            definitions.Add(new ProductDefinition { id = id });
             return this;
         }
     }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine services that the project calls: Debug, Application, Input, Camera,
-// Collider, Renderer, Animator, ParticleSystem, Sprite, Resources and JsonUtility. Input is set by
+// Collider and BoxCollider, Physics (Raycast), Material, Renderer and MeshRenderer, Animator,
+// ParticleSystem, Sprite, TextAsset, Resources, JsonUtility and RemoteSettings. Input is set by
 // the host; the camera maps a screen point (x, y) to a ray along +z through the world point (x, y).
 using System;
 using System.Collections.Generic;
@@ -11,12 +12,11 @@ using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Log, Exception }
 
     public static class Debug
     {
         public static void Log(object message) => Send(message?.ToString(), LogType.Log);
-        public static void LogWarning(object message) => Send(message?.ToString(), LogType.Warning);
         public static void LogError(object message) => Send(message?.ToString(), LogType.Error);
         public static void LogException(Exception e) => Send(e.GetType().Name + ": " + e.Message, LogType.Exception, e.StackTrace);
 
@@ -98,7 +98,7 @@ namespace UnityEngine
                 exit = Math.Min(exit, Math.Max(t1, t2));
                 if (enter > exit) return false;
             }
-            hitInfo = new RaycastHit { point = ray.GetPoint(enter), distance = enter, collider = this };
+            hitInfo = new RaycastHit { distance = enter, collider = this };
             return true;
         }
     }

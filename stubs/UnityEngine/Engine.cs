@@ -19,9 +19,6 @@ namespace UnityEngine
         static int frame;
         static double now;
 
-        /// <summary>Seconds of game time since Reset.</summary>
-        public static double CurrentTime => now;
-
         /// <summary>Unloads the scene (its scripts get OnDisable, its objects are destroyed) and empties
         /// the clock, as a new play session.</summary>
         public static void Reset()
@@ -39,7 +36,6 @@ namespace UnityEngine
             frame = 0;
             now = 0;
             Time.deltaTime = 0;
-            Time.time = 0;
             Input.mousePosition = Vector3.zero;
             Input.mouseButtonDown = false;
         }
@@ -78,7 +74,6 @@ namespace UnityEngine
             frame++;
             now += dt;
             Time.deltaTime = dt;
-            Time.time = (float)now;
 
             foreach (var mb in ActiveScripts())
             {
@@ -357,7 +352,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime;
-        public static float time;
     }
 
     public sealed class WaitForSeconds

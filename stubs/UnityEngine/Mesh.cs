@@ -1,6 +1,6 @@
 // Stand-in for Unity's Mesh and MeshFilter: vertex data with Unity's checks (triangle indices inside
 // the vertex array, per-vertex arrays as long as the vertices; a refused array is logged and not
-// set) and RecalculateNormals / RecalculateBounds.
+// set) and RecalculateNormals.
 namespace UnityEngine
 {
     public class Mesh : Object
@@ -11,8 +11,6 @@ namespace UnityEngine
         Vector4[] tangentArray = new Vector4[0];
         int[] triangleArray = new int[0];
 
-        public Vector3 boundsMin { get; private set; }
-        public Vector3 boundsMax { get; private set; }
         public int vertexCount => vertexArray.Length;
 
         public void Clear()
@@ -77,18 +75,8 @@ namespace UnityEngine
             return false;
         }
 
-        public void RecalculateBounds()
-        {
-            if (vertexArray.Length == 0) { boundsMin = boundsMax = Vector3.zero; return; }
-            Vector3 min = vertexArray[0], max = vertexArray[0];
-            foreach (var v in vertexArray)
-            {
-                min = new Vector3(Mathf.Min(min.x, v.x), Mathf.Min(min.y, v.y), Mathf.Min(min.z, v.z));
-                max = new Vector3(Mathf.Max(max.x, v.x), Mathf.Max(max.y, v.y), Mathf.Max(max.z, v.z));
-            }
-            boundsMin = min;
-            boundsMax = max;
-        }
+        /// <summary>The bounds only serve a renderer, which this stand-in has not: nothing to keep.</summary>
+        public void RecalculateBounds() { }
 
         /// <summary>Each vertex takes the sum of the area-weighted normals of its triangles, normalized.</summary>
         public void RecalculateNormals()

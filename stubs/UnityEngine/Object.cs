@@ -69,8 +69,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] componentTypes)
         {
             this.name = name;
@@ -182,7 +180,6 @@ namespace UnityEngine
         public Transform transform => owner.transform;
         public new string name { get => owner.name; set => owner.name = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
     }
@@ -205,8 +202,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled => isEnabled && gameObject.activeInHierarchy;
     }
 
     public class Coroutine
@@ -235,12 +230,9 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(this, routine?.routine);
-        public void StopAllCoroutines() => Engine.StopCoroutine(this, null);
 
         /// <summary>Calls the method of that name on this script after delay seconds.</summary>
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
-        public void CancelInvoke() => Engine.CancelInvoke(this);
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

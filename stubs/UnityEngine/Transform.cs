@@ -1,5 +1,5 @@
 // Stand-in for Unity's Transform and RectTransform: a hierarchy of objects with local positions
-// that add up to world positions (rotation and scale do not enter positions here).
+// that add up to world positions (scale does not enter positions here).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -12,24 +12,13 @@ namespace UnityEngine
 
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value);
-        }
+        public Transform parent => parentTransform;
 
         public Vector3 position
         {
             get => parentTransform == null ? localPosition : parentTransform.position + localPosition;
             set => localPosition = parentTransform == null ? value : value - parentTransform.position;
-        }
-
-        public Quaternion rotation
-        {
-            get => localRotation;
-            set => localRotation = value;
         }
 
         public int childCount => children.Count;
