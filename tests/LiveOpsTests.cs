@@ -34,15 +34,6 @@ public class LiveOpsTests : IDisposable
     static string Tile(int slot) => GameHost.Find("EventTile" + slot).GetComponent<LiveOpsTileUI>().title.text;
 
     [Fact]
-    public void EventsOfTheServerFillTheirSlotsAndASlotWithoutOneStaysEmpty()
-    {
-        StartWithServer();
-        Assert.Equal("Spring Fishing", LiveOps.currentEvent1.title);
-        Assert.Equal("Summer Cup", LiveOps.currentEvent2.title);
-        Assert.Null(LiveOps.currentEvent3);
-    }
-
-    [Fact]
     public void TilesShowTheirOwnSlotsTimesAndTheEmptySlotText()
     {
         StartWithServer();

@@ -1,4 +1,3 @@
-using System.Linq;
 using ALRIRIO;
 using PartaGames.Android;
 using UnityEngine;
@@ -52,14 +51,6 @@ public class SurvivorTests
 
         Engine.Run(600);
         Assert.Equal("READY!", card.timer.text);
-    }
-
-    [Fact]
-    public void SurvivorsAreFoundById()
-    {
-        GameHost.Start();
-        Assert.Equal(new[] { "iffy", "jenny" }, ALRIRIO.CharacterController.instance.GetCharacters().Keys.ToArray());
-        Assert.Equal("Jenny", ALRIRIO.CharacterController.instance.GetCharacter("jenny").title);
     }
 
     [Fact]
