@@ -31,6 +31,18 @@ public class LiveOpsTests : IDisposable
         server?.Dispose();
     }
 
+    /// <summary>The event view of slot 1, refreshed with the player's score at 150 and the answer read.</summary>
+    LiveOpsUI RefreshedView()
+    {
+        StartWithServer();
+        var view = GameHost.Find("EventView").GetComponent<LiveOpsUI>();
+        view.StartLiveOpsEvent(1);
+        PlayerController.instance.data.liveOpsScore1 = 150;
+        view.Refresh();
+        Engine.Run(2);
+        return view;
+    }
+
     static string Tile(int slot) => GameHost.Find("EventTile" + slot).GetComponent<LiveOpsTileUI>().title.text;
 
     [Fact]
@@ -76,13 +88,7 @@ public class LiveOpsTests : IDisposable
     [Fact]
     public void RefreshShowsTheLeaderboardRowsBestFirstWithThePlayersMarkedAndReplacesEarlierRows()
     {
-        StartWithServer();
-        var view = GameHost.Find("EventView").GetComponent<LiveOpsUI>();
-        view.StartLiveOpsEvent(1);
-        PlayerController.instance.data.liveOpsScore1 = 150;
-        view.Refresh();
-        Engine.Run(2);
-        view.Refresh();
+        RefreshedView().Refresh();
         Engine.Run(2);
 
         var rows = new System.Collections.Generic.List<string>();
@@ -96,13 +102,7 @@ public class LiveOpsTests : IDisposable
     [Fact]
     public void PrizeTiersMarkThePlayersTierHideZeroRewardsAndOpenASurvivorsDetails()
     {
-        StartWithServer();
-        var view = GameHost.Find("EventView").GetComponent<LiveOpsUI>();
-        view.StartLiveOpsEvent(1);
-        PlayerController.instance.data.liveOpsScore1 = 150;
-        view.Refresh();
-        Engine.Run(2);
-
+        RefreshedView();
         var tier2 = GameHost.Find("PrizeTier2").GetComponent<LiveOpsPrizeUI>();
         Assert.Equal("3<br><size=70%>YOUR RANK", tier2.tier.text);
         Assert.True(tier2.highLight.enabled);
