@@ -40,10 +40,10 @@ public class FadeTextInOut : MonoBehaviour
     {
         var i = text;
         i.color = new Color(i.color.r, i.color.g, i.color.b, 1);
-        // The blinking flag is checked only here, inside the fade-out loop.
-        while (i.color.a > 0.0f && blinking)
+        // The blinking flag is checked only here: while it is off, the text is held at full alpha.
+        while (i.color.a > 0.0f)
         {
-            i.color = new Color(i.color.r, i.color.g, i.color.b, i.color.a - (Time.deltaTime / t));
+            i.color = new Color(i.color.r, i.color.g, i.color.b, blinking ? i.color.a - (Time.deltaTime / t) : 1);
             yield return null;
         }
 

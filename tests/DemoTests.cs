@@ -35,7 +35,7 @@ public class DemoTests
     }
 
     [Fact]
-    public void BlinkingTextFadesOutAndInOverAndOver()
+    public void BlinkingTextFadesOutAndInOverAndOverAndStaysVisibleOnceItStops()
     {
         LoadDemo();
         var text = GameObject.Find("Hint").GetComponent<TextMeshProUGUI>();
@@ -50,5 +50,14 @@ public class DemoTests
         Assert.True(alphas[29] <= 0.05f);
         Assert.True(alphas[55] > alphas[35]);
         Assert.True(alphas[85] < alphas[65]);
+
+        // stopped while fading in: it comes up to full alpha and stays there
+        text.GetComponent<FadeTextInOut>().blinking = false;
+        Engine.Run(3);
+        for (int i = 0; i < 100; i++)
+        {
+            Engine.Frame(0.1f);
+            Assert.Equal(1f, text.color.a);
+        }
     }
 }

@@ -55,9 +55,13 @@ public class WorldTests
         Random.InitState(3);
         var buoy = SpawnBuoy();
         int rarity = 1 + (int)buoy.type;
+        Assert.Equal(FishType.Common, buoy.type);
+        Assert.Equal(new Color(128 / 255f, 128 / 255f, 128 / 255f, 1), buoy.rend.material.color);
         Assert.Equal(5 * rarity, buoy.maxProgressCount);
         double coins = Player.GetCoins(0);
         for (int i = 0; i < 5 * rarity; i++) Touch("Buoy(Clone)");
+        Assert.Equal(coins + 5 * (5 * rarity) * rarity, Player.GetCoins(0));
+        Touch("Buoy(Clone)");
         Assert.Equal(coins + 5 * (5 * rarity) * rarity, Player.GetCoins(0));
         Assert.NotNull(buoy.GetComponent<CoinDispenser>());
         Assert.Equal("<sprite=1>" + 25 * rarity * rarity, buoy.transform.Find("FloatingText(Clone)").GetComponent<TMPro.TextMeshProUGUI>().text);
@@ -71,6 +75,19 @@ public class WorldTests
         Assert.Null(buoy.GetComponent<CoinDispenser>());
         Engine.Run(2.5);
         Assert.True(buoy == null);
+    }
+
+    [Fact]
+    public void ProgressBarFillsFromItsMinimumToItsMaximum()
+    {
+        GameHost.Start();
+        var bar = Object.Instantiate((ProgressBarUI)Resources.Load("ProgressBar", typeof(ProgressBarUI)));
+        bar.minValue = 10;
+        bar.maxValue = 20;
+        bar.SetValue(10);
+        Assert.Equal(0f, bar.currentProgress);
+        bar.SetValue(15);
+        Assert.Equal(0.5f, bar.currentProgress);
     }
 
     [Fact]

@@ -56,19 +56,19 @@ namespace ALRIRIO
             switch (this.type)
             {
                 case FishType.Common:
-                    this.rend.material.color = new Color(128, 128, 128, 1.0f);
+                    this.rend.material.color = new Color(128 / 255f, 128 / 255f, 128 / 255f, 1.0f);
                     break;
                 case FishType.Uncommon:
-                    this.rend.material.color = new Color(255, 0, 255, 1);
+                    this.rend.material.color = new Color(1, 0, 1, 1);
                     break;
                 case FishType.Rare:
-                    this.rend.material.color = new Color(128, 255, 128, 1);
+                    this.rend.material.color = new Color(128 / 255f, 1, 128 / 255f, 1);
                     break;
                 case FishType.Epic:
-                    this.rend.material.color = new Color(255, 255, 128, 1);
+                    this.rend.material.color = new Color(1, 1, 128 / 255f, 1);
                     break;
                 case FishType.Legendary:
-                    this.rend.material.color = new Color(255, 255, 0, 1);
+                    this.rend.material.color = new Color(1, 1, 0, 1);
                     break;
             }
         }
@@ -124,9 +124,10 @@ namespace ALRIRIO
             this.currentProgressCount++;
             this.fishCaught++;
             this.progress.SetValue(this.currentProgressCount);
-            // On a full bar the reward is paid and the remaining life is cut to 5 seconds by
-            // restarting Hide. The old coroutine is stopped first so only one destroy is pending.
-            if (this.currentProgressCount >= this.maxProgressCount)
+            // On the tap that fills the bar the reward is paid once and the remaining life is cut
+            // to 5 seconds by restarting Hide. The old coroutine is stopped first so only one
+            // destroy is pending.
+            if (this.currentProgressCount == this.maxProgressCount)
             {
                 GetReward();
                 StopCoroutine(this.hideCoroutine);

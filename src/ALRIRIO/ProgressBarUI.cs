@@ -30,9 +30,9 @@ namespace ALRIRIO
         public void UpdateUI()
         {
             previousProgress = currentProgress;
-            // minValue is added to both parts of the fraction, not subtracted. With min 0, max 100
-            // and value 50 this gives 0.5.
-            currentProgress = (float)((currentValue + minValue) / (maxValue + minValue));
+            // The value's place between minValue and maxValue. With min 10, max 20 and value 15
+            // this gives 0.5.
+            currentProgress = (float)((currentValue - minValue) / (maxValue - minValue));
             
             AnimateFill();
         }
