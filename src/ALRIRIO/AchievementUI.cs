@@ -32,15 +32,15 @@ namespace ALRIRIO
         {
             if (update)
             {
-                PlayerController.OnGameResumedAction += new PlayerController.GameResumedAction(Initialize);
-                AchievementsController.OnAchievementProgressEvent += new AchievementsController.AchievementProgressEvent(AddProgress);
+                PlayerController.OnGameResumedAction += Initialize;
+                AchievementsController.OnAchievementProgressEvent += AddProgress;
             }
         }
 
         void OnDisable()
         {
-            PlayerController.OnGameResumedAction -= new PlayerController.GameResumedAction(Initialize);
-            AchievementsController.OnAchievementProgressEvent -= new AchievementsController.AchievementProgressEvent(AddProgress);
+            PlayerController.OnGameResumedAction -= Initialize;
+            AchievementsController.OnAchievementProgressEvent -= AddProgress;
         }
         
         public void Initialize()
@@ -48,18 +48,18 @@ namespace ALRIRIO
             initialized = true;
             // A saved record keeps its progress and stars, but takes targets and type from this
             // card's data.
-            Achievement exitingAchievement = GameController.instance.gameState.GetAchievement(data.id);
-            if(exitingAchievement != null)
+            Achievement existingAchievement = GameController.instance.gameState.GetAchievement(data.id);
+            if(existingAchievement != null)
             {
-                exitingAchievement.targets = data.targets;
-                exitingAchievement.type = data.type;
-                data = exitingAchievement;
+                existingAchievement.targets = data.targets;
+                existingAchievement.type = data.type;
+                data = existingAchievement;
             }
             else
             {
-                exitingAchievement = GameController.instance.gameState.SetAchievement(data); 
+                existingAchievement = GameController.instance.gameState.SetAchievement(data); 
             }
-            exitingAchievement.CheckStatus();
+            existingAchievement.CheckStatus();
             UpdateUI();
         }
 
@@ -105,7 +105,7 @@ namespace ALRIRIO
         {
             AddStar();
 
-            GameObject clone = (GameObject)Instantiate(gameObject);
+            GameObject clone = Instantiate(gameObject);
             // This object is active, so Instantiate has already run the clone's OnEnable with
             // update copied as true and subscribed it. Clearing the flag is what makes the clone's
             // AddProgress ignore events.
