@@ -26,8 +26,7 @@ namespace ALRIRIO {
             if(PlayerController.instance.data.currentStepInt == 1) {
                 state = CharacterState.Confused;
                 animator.Play("Confused");
-                var shout = "Ooohhh... Hello!";
-                UIController.instance.TriggerSpeechBubble(shout, this.transform);
+                UIController.instance.TriggerSpeechBubble("Ooohhh... Hello!", this.transform);
             }
             else {
                 state = CharacterState.Idle;

@@ -33,7 +33,7 @@ namespace ALRIRIO
         /// Coins are spaced timeToDispense / amount apart. With an amount of zero the loop never
         /// runs, so that division is never reached.
         /// </summary>
-        private IEnumerator DispenseOverTime(int amount, string text1 = "")
+        private IEnumerator DispenseOverTime(int amount, string text = "")
         {
             var rand = new System.Random();
             for (var i = 0; i < amount; i++)
@@ -44,7 +44,7 @@ namespace ALRIRIO
                 dispensionPos.x = dispensionPos.x + rand.Next(-3, 3) + 2;
                 dispensionPos.y = dispensionPos.y + rand.Next(-3, 3) + 2;
 
-                UIController.instance.TriggerFX("coin", this.coinDispensionPoint, dispensionPos, text1);
+                UIController.instance.TriggerFX("coin", this.coinDispensionPoint, dispensionPos, text);
                 yield return new WaitForSeconds(timeToDispense / amount);
             }
         }

@@ -164,11 +164,9 @@ namespace ALRIRIO
             // The floating text shows the amount after player multipliers, not the raw
             // amountCaught.
             UIController.instance.TriggerStringFX("<sprite=1>" +
-                                                  (Numberify.GetNumberAsString(
+                                                  Numberify.GetNumberAsString(
                                                       PlayerController.instance.GetCoinMultipliers(this.amountCaught,
-                                                          GameController.instance.currentLevel)
-
-                                                      , 1)), this.transform);
+                                                          GameController.instance.currentLevel), 1), this.transform);
         }
 
         /// <summary>

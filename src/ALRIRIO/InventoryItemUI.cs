@@ -156,7 +156,7 @@ namespace ALRIRIO
         public void ConfirmBuy()
         {
             // Gems are taken before the item is added.
-            PlayerController.instance.UseGems(data.cost, "Item", data.type.ToString());
+            PlayerController.instance.UseGems(data.cost, "Item", data.type);
             PlayerController.instance.AddItem(data.type, countToBuy);         
             this.Initialize();
         }
