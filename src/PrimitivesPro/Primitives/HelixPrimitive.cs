@@ -298,11 +298,11 @@ namespace PrimitivesPro.Primitives
 
 				// For radial mapping, u runs along the sweep and v goes from 1 on the inner edge
 				// to 0 on the outer edge.
-				float edgeradious = ((float)i / (float)sides);
+				float sweepRatio = ((float)i / (float)sides);
 
 				if (radialMapping) {
-					newUV [vertices1] = new Vector2 (edgeradious, 1);
-					newUV [vertices1 + 1] = new Vector2 (edgeradious, 0);
+					newUV [vertices1] = new Vector2 (sweepRatio, 1);
+					newUV [vertices1 + 1] = new Vector2 (sweepRatio, 0);
 				} else {
 					newUV [vertices1] = center + uvbreaknormal;
 					newUV [vertices1 + 1] = center + uvnormal;
@@ -320,8 +320,8 @@ namespace PrimitivesPro.Primitives
 
 
 				if (radialMapping) {
-					newUV [vertices1 + halfNumVerts] = new Vector2 (edgeradious, 1);
-					newUV [vertices1 + halfNumVerts + 1] = new Vector2 (edgeradious, 0);
+					newUV [vertices1 + halfNumVerts] = new Vector2 (sweepRatio, 1);
+					newUV [vertices1 + halfNumVerts + 1] = new Vector2 (sweepRatio, 0);
 				} else {
 					newUV [vertices1 + halfNumVerts] = center + uvbreaknormal;
 					newUV [vertices1 + halfNumVerts + 1] = center + uvnormal;

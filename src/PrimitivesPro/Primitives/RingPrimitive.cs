@@ -42,7 +42,7 @@ namespace PrimitivesPro.Primitives
 			int vertIndex = 0;
 			for(int i=0;i<segments;i++)
 			{
-				float angle = (float)i/(float)segments * 3.1415927f*2.0f;
+				float angle = (float)i/(float)segments * Mathf.PI*2.0f;
 				Vector3 pos = new Vector3(Mathf.Sin(angle),0.0f,Mathf.Cos(angle));
 				// Scales the inner UV ring so UVs match the radius ratio, e.g. radius0 1 and
 				// radius1 2 put inner UVs at 0.25 from the centre.

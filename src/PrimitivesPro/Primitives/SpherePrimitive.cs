@@ -55,7 +55,7 @@ namespace PrimitivesPro.Primitives
 				}
 				prevCos = cCos;
 			}
-			int nbLongsTemp = 0;
+			int vertCountMain = 0;
 			
 			int triCountMain = effectiveNbLongs * nbLats * 3 * 2;
 			
@@ -69,21 +69,21 @@ namespace PrimitivesPro.Primitives
 			// Faceted normals need one vertex per triangle index, so the vertex count equals the
 			// index count.
 			if(normalsType==NormalsType.Smooth)
-				nbLongsTemp = (effectiveNbLongs+1)*(nbLats+1);
+				vertCountMain = (effectiveNbLongs+1)*(nbLats+1);
 			else
-				nbLongsTemp = triCountMain;
+				vertCountMain = triCountMain;
 			
 			if(effectiveNbLongs == nbLongs)
-				nbLongsTemp -= nbLats + 1;
+				vertCountMain -= nbLats + 1;
 			
 			// A hollow cut sphere doubles the shell for the inner surface and adds a ring of quads
 			// joining both shells at the cut.
 			if(innerRadius>0 && effectiveNbLongs<nbLongs)
 			{
-				nbLongsTemp*=2;
+				vertCountMain*=2;
 				triCountMain *=2;
 				
-				nbLongsTemp+=nbLats*2;
+				vertCountMain+=nbLats*2;
 				triCountMain+=nbLats*3;
 			}
 
@@ -103,15 +103,15 @@ namespace PrimitivesPro.Primitives
 			}
 			// Unity meshes with 16-bit indices allow at most 65535 vertices; sizes above 60000 are
 			// refused.
-			if(nbLongsTemp+vertCountSec > 60000)
+			if(vertCountMain+vertCountSec > 60000)
 			{
 				Debug.LogError("Too much vertices!");
 				return 0;
 			}
 			
-			Vector3[] vertices = new Vector3[nbLongsTemp + vertCountSec];
-			Vector3[] normals = new Vector3[nbLongsTemp + vertCountSec];
-			Vector2[] uv = new Vector2[nbLongsTemp + vertCountSec];
+			Vector3[] vertices = new Vector3[vertCountMain + vertCountSec];
+			Vector3[] normals = new Vector3[vertCountMain + vertCountSec];
+			Vector2[] uv = new Vector2[vertCountMain + vertCountSec];
 			int[] tris = new int[triCountMain+triCountSec];
 			
 			// Building Vertices and UVs

@@ -45,7 +45,7 @@ namespace PrimitivesPro.Primitives
 					break;
 				}
 			}
-			int nbLongsTemp = 0;
+			int vertCountMain = 0;
 			
 			int triCountMain = effectiveNbLongs * nbLats * 3 * 2;
 			
@@ -55,12 +55,12 @@ namespace PrimitivesPro.Primitives
 				triCountMain -= nbLats * 3;
 			
 			if(normalsType==NormalsType.Smooth)
-				nbLongsTemp = (effectiveNbLongs+1)*(nbLats+1);
+				vertCountMain = (effectiveNbLongs+1)*(nbLats+1);
 			else
-				nbLongsTemp = triCountMain;
+				vertCountMain = triCountMain;
 			
 			if(effectiveNbLongs == nbLongs)
-				nbLongsTemp -= nbLats + 1;
+				vertCountMain -= nbLats + 1;
 
 			Vector3 off = Vector3.zero;
 			switch (pivotPosition) {
@@ -76,15 +76,15 @@ namespace PrimitivesPro.Primitives
 					off = Vector3.zero;
 				break;
 			}
-			if(nbLongsTemp+vertCountSec>60000)
+			if(vertCountMain+vertCountSec>60000)
 			{
 				Debug.LogError("Too much vertices!");
 				return 0;
 			}
 			
-			Vector3[] vertices = new Vector3[nbLongsTemp + vertCountSec];
-			Vector3[] normals = new Vector3[nbLongsTemp + vertCountSec];
-			Vector2[] uv = new Vector2[nbLongsTemp + vertCountSec];
+			Vector3[] vertices = new Vector3[vertCountMain + vertCountSec];
+			Vector3[] normals = new Vector3[vertCountMain + vertCountSec];
+			Vector2[] uv = new Vector2[vertCountMain + vertCountSec];
 			int[] tris = new int[triCountMain+triCountSec];
 			
 			// Building Vertices and UVs

@@ -130,13 +130,13 @@ namespace PrimitivesPro.Primitives
 					int next = i*(segments+1)+(j+1);
 					
 					int nexti = (i+1)*(segments+1)+(j+1);
-					int curenti = (i+1)*(segments+1)+j;
+					int currenti = (i+1)*(segments+1)+j;
 					
 					tris[index] = nexti;
 					tris[index+1] = next;
 					tris[index+2] = current;
 					
-					tris[index+3] = curenti;
+					tris[index+3] = currenti;
 					tris[index+4] = nexti;
 					tris[index+5] = current;
 					
