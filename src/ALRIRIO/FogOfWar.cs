@@ -6,7 +6,7 @@ namespace ALRIRIO {
     public class FogOfWar : MonoBehaviour {
 
         public float rotationSpeed = 1;
-        public float fadeOutSpeed = 0.03f; //With Lerp you can use fractions to controll a smooth transition. 0.5 would go halfway, 0.2 would go 1/5th. 
+        public float fadeOutSpeed = 0.03f; //With Lerp you can use fractions to control a smooth transition. 0.5 would go halfway, 0.2 would go 1/5th. 
 
         // Use this for initialization
         void Start() {

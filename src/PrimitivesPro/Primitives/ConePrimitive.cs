@@ -222,7 +222,7 @@ namespace PrimitivesPro.Primitives
                 }
             }
 
-                //caps genration
+                //caps generation
                 int id = vertCount;
                 int ifc = triCount;
                 int temp = id;

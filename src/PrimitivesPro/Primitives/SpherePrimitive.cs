@@ -6,7 +6,7 @@ using Debug=UnityEngine.Debug;
 namespace PrimitivesPro.Primitives
 {
 	/// <summary>
-	/// Generates sphears wwith hemisphere, innerRadius and slice skaping options.
+	/// Generates spheres with hemisphere, innerRadius and slice shaping options.
 	/// </summary>
 	public class SpherePrimitive : Primitive
 	{
